@@ -7,7 +7,6 @@ using Java.Util;
 using Android.Content;
 using Android.OS;
 using PVSettingSoft7k2.Model;
-using PVSettingSoft7k2.Activity;
 
 namespace PVSettingSoft7k2.Model
 {

@@ -259,13 +259,13 @@ namespace BleConnectScanBarCode.Appdomain
 
             if (measureActivity.contextMeasure != null)
             {
-                measureActivity.contextMeasure.Finish();
+                ((Activity)measureActivity.contextMeasure).Finish();
                 measureActivity.contextMeasure = null;
             }
 
             if (MeasureActivity_55K_LV2.contextMeasure != null)
             {
-                MeasureActivity_55K_LV2.contextMeasure.Finish();
+                ((Activity)MeasureActivity_55K_LV2.contextMeasure).Finish();
                 MeasureActivity_55K_LV2.contextMeasure = null;
             }
 
@@ -277,25 +277,25 @@ namespace BleConnectScanBarCode.Appdomain
 
             if (AlarmErrorActivity.contextAlEr != null)
             {
-                AlarmErrorActivity.contextAlEr.Finish();
+                ((Activity)AlarmErrorActivity.contextAlEr).Finish();
                 AlarmErrorActivity.contextAlEr = null;
             }
 
             if (BasicActivity.contextBasic != null)
             {
-                BasicActivity.contextBasic.Finish();
+                ((Activity)BasicActivity.contextBasic).Finish();
                 BasicActivity.contextBasic = null;
             }
 
             if (CountryActivity.contextCountry != null)
             {
-                CountryActivity.contextCountry.Finish();
+                ((Activity)CountryActivity.contextCountry).Finish();
                 CountryActivity.contextCountry = null;
             }
 
             if (AdvancedActivity.contextAdv != null)
             {
-                AdvancedActivity.contextAdv.Finish();
+                ((Activity)AdvancedActivity.contextAdv).Finish();
                 AdvancedActivity.contextAdv = null;
             }
 
