@@ -133,8 +133,22 @@ namespace StandIn
             Unnamed = new Inverter(null, "C4:7C:8D:00:00:99", Nordic, "6e400002-b5a3-f393-e0a9-e50e24dcca9e", "6e400003-b5a3-f393-e0a9-e50e24dcca9e");
             PV7200.Set(0xC0B0, 0x0178);
             PV7200.Set(0xC080, 0x0001);
+            PV7200.Set(0xC085, 300);
+            // output power, AC voltage L1, L2, L1L2, AC current L1, L2, AC frequency (0.1 Hz)
+            PV7200.Set(0xC020, 3500, 231, 0, 0, 15, 0, 600);
+            // DC bus +, -, internal temperature, heat-sink temperature, DC1 voltage, DC2 voltage
+            PV7200.Set(0xC027, 380, 375, 41, 47, 355, 0);
+            // DC1 current, DC2 current, input power A, B, total output power (two registers)
+            PV7200.Set(0xC02D, 10, 0, 3650, 0, 0x0001, 0x2345);
             PV55K.Set(0xC0B0, 0x0226);
             PV55K.Set(0xC080, 0x0004);
+            PV55K.Set(0xC085, 180);
+            // S1-S4 PV voltage, S1-S4 current, S1-S4 power
+            PV55K.Set(0xC020, 610, 615, 620, 625, 11, 12, 13, 14, 6710, 7380, 8060, 8750);
+            // R-N, S-N, T-N phase voltage, R-S, S-T, T-R line voltage, frequency (0.1 Hz), R, S, T current
+            PV55K.Set(0xC02C, 277, 278, 279, 480, 481, 482, 600, 36, 37, 38);
+            // output power, total output energy (two registers), this run's output (two registers), temperatures
+            PV55K.Set(0xC036, 29900, 0x0002, 0x0000, 0, 1234, 45, 52);
         }
     }
 }

@@ -111,6 +111,7 @@ namespace BleConnectScanBarCode.Appdomain
                         }
                         else if (service2 != null)
                         {
+                            mGattCharacteristic_N_write = null;
                             mGattCharacteristic = service2.Characteristics[0];
                         }
                         mBluetoothGatt.SetCharacteristicNotification(mGattCharacteristic, true);

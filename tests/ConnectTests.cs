@@ -1,0 +1,58 @@
+using System.Linq;
+using BleConnectScanBarCode.Appdomain;
+using SolarSettingTools_2.Function;
+using StandIn;
+using Xunit;
+
+namespace PVSettingSoft7k2.Tests
+{
+    public class ConnectTests : App
+    {
+        [Fact]
+        public void SearchListsTheNamedInvertersWhileTheListIsDisabled()
+        {
+            var screen = Do("tap btsearch");
+            Assert.Contains("listdevice ListView (disabled)", screen);
+            Assert.Contains("btsearch Button \"Search\" (disabled)", screen);
+            WaitForToast(Str(Resource.String.connectSearch));
+            WaitFor(() => Screen.Contains("PV7200") && Screen.Contains("PV55K"), 4);
+            Assert.Contains("(disabled)", Line("listdevice"));
+            WaitFor(() => !Line("listdevice").Contains("disabled"), 6);
+            Assert.Contains("PV7200 | " + Inverters.PV7200.Address, Screen);
+            Assert.Contains("PV55K | " + Inverters.PV55K.Address, Screen);
+            Assert.DoesNotContain(Inverters.Unnamed.Address, Screen);
+        }
+
+        [Fact]
+        public void EachModelOpensItsOwnMeasureScreenAndBackDisconnects()
+        {
+            Measure("PV7200");
+            Assert.IsType<measureActivity>(Host.Top);
+            Assert.Equal("ID:2" + Str(Resource.String.ctrlSetInformation_Next), Text("txt_mIDTitle"));
+            Do("tap btn_Back");
+            WaitForToast(Str(Resource.String.DisconnectString));
+            WaitFor(() => Host.Top is MainActivity && !SendAndReadThread.sendThread.IsAlive);
+            Assert.Equal(GattCallBackClass.machType.none, GattCallBackClass.Machine_Type__);
+
+            // a 55k next in the same run is identified through its own characteristic
+            Measure("PV55K");
+            Assert.IsType<MeasureActivity_55K_LV2>(Host.Top);
+            Assert.Equal("ID:5" + Str(Resource.String.realtime_data), Text("txt_mIDTitle"));
+            lock (Host.Toasts) Host.Toasts.Clear();
+            Do("back");
+            WaitForToast(Str(Resource.String.DisconnectString));
+            WaitFor(() => Host.Top is MainActivity && !SendAndReadThread.sendThread.IsAlive);
+        }
+
+        [Fact]
+        public void AnInverterWithIdZeroIsRefused()
+        {
+            Inverters.PV7200.Set(0xC080, 0x00FF);
+            Connect("PV7200");
+            WaitForToast(Str(Resource.String.disability));
+            WaitFor(() => !Screen.Contains("(progress)"), 2);
+            Assert.IsType<MainActivity>(Host.Top);
+            Assert.Equal(1, Host.Toasts.Count(t => t == Str(Resource.String.disability)));
+        }
+    }
+}
