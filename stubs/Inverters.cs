@@ -133,22 +133,47 @@ namespace StandIn
             Unnamed = new Inverter(null, "C4:7C:8D:00:00:99", Nordic, "6e400002-b5a3-f393-e0a9-e50e24dcca9e", "6e400003-b5a3-f393-e0a9-e50e24dcca9e");
             PV7200.Set(0xC0B0, 0x0178);
             PV7200.Set(0xC080, 0x0001);
-            PV7200.Set(0xC085, 300);
             // output power, AC voltage L1, L2, L1L2, AC current L1, L2, AC frequency (0.1 Hz)
             PV7200.Set(0xC020, 3500, 231, 0, 0, 15, 0, 600);
             // DC bus +, -, internal temperature, heat-sink temperature, DC1 voltage, DC2 voltage
             PV7200.Set(0xC027, 380, 375, 41, 47, 355, 0);
             // DC1 current, DC2 current, input power A, B, total output power (two registers)
             PV7200.Set(0xC02D, 10, 0, 3650, 0, 0x0001, 0x2345);
+            Settings(PV7200, 0x0017, 0, 235, 72, "7K2-TL", "7K2A210300001", 0);
             PV55K.Set(0xC0B0, 0x0226);
             PV55K.Set(0xC080, 0x0004);
-            PV55K.Set(0xC085, 180);
             // S1-S4 PV voltage, S1-S4 current, S1-S4 power
             PV55K.Set(0xC020, 610, 615, 620, 625, 11, 12, 13, 14, 6710, 7380, 8060, 8750);
             // R-N, S-N, T-N phase voltage, R-S, S-T, T-R line voltage, frequency (0.1 Hz), R, S, T current
             PV55K.Set(0xC02C, 277, 278, 279, 480, 481, 482, 600, 36, 37, 38);
             // output power, total output energy (two registers), this run's output (two registers), temperatures
             PV55K.Set(0xC036, 29900, 0x0002, 0x0000, 0, 1234, 45, 52);
+            Settings(PV55K, 0x001B, 1, 296, 550, "55K-TL", "55KB2103000021", 1);
+            PV55K.Set(0xC09E, 60);
+            PV55K.Set(0xC085, 180);
+        }
+
+        /// <summary>The settings registers: country code (C081), voltage system (C09F), Vpset, kW limit, names, versions.</summary>
+        static void Settings(Inverter inverter, int countryCode, int voltageSystem, int vpset, int kwLimit, string model, string machineNumber, int pvInputMode)
+        {
+            inverter.Set(0xC081, countryCode);
+            inverter.Set(0xC085, 300, 0xFFFB);
+            // over voltage L2, over voltage, under voltage, under voltage L2, their trip times (1/60 s)
+            inverter.Set(0xC088, 0, voltageSystem == 0 ? 264 : 305, voltageSystem == 0 ? 170 : 214, 0, 0, 6, 6);
+            // under voltage L2 trip, 50 Hz over/under frequency, over/under frequency (0.1 Hz), their trip times
+            inverter.Set(0xC08F, 0, 0, 0, 630, 570, 6, 6);
+            inverter.Set(0xC098, vpset, 0x0000);
+            inverter.Set(0xC09D, 0x0000);
+            inverter.Set(0xC09F, voltageSystem);
+            inverter.Set(0xC0B1, kwLimit);
+            inverter.SetText(0xC0B2, 5, model);
+            inverter.SetText(0xC0B7, 5, "SunCo");
+            inverter.SetText(0xC0BC, 4, "DSP1.02");
+            inverter.Set(0xC0C8, pvInputMode);
+            inverter.SetText(0xC0CC, 9, machineNumber);
+            inverter.SetText(0xA806, 2, "M1.5");
+            inverter.SetText(0xA808, 2, "L2.0");
+            inverter.Set(0xCF01, 0x0001, 0xE240);
         }
     }
 }
