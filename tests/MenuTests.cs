@@ -1,0 +1,48 @@
+using System.Linq;
+using StandIn;
+using Xunit;
+
+namespace PVSettingSoft7k2.Tests
+{
+    public class MenuTests : App
+    {
+        [Fact]
+        public void TheMenuOpensEachSettingsScreen()
+        {
+            Measure("PV7200");
+            Do("tap imgbtn_Menu");
+            Assert.IsType<MenuActivity>(Host.Top);
+            foreach (var button in new[] { "btn_MenuBasic", "btn_MenuCountry", "btn_MenuAdvanced" })
+            {
+                Do("tap " + button);
+                WaitFor(() => !(Host.Top is MenuActivity));
+                Assert.Contains(button.Substring(8), Host.Top.GetType().Name);
+                Do("back");
+                WaitFor(() => Host.Top is MenuActivity);
+            }
+            Do("tap btn_MenuBack");
+            WaitFor(() => Host.Top is measureActivity);
+            Assert.Null(MenuActivity.contextMenu);
+        }
+
+        [Fact]
+        public void CommandsReportWhetherTheInverterAnswered()
+        {
+            Measure("PV7200");
+            Do("tap imgbtn_Menu");
+            Assert.Contains("(progress) " + Str(Resource.String.menu_Sending), Do("tap btn_MenuAutoOffset"));
+            WaitForToast(Str(Resource.String.menu_CommandSuccess), 5);
+            Assert.Contains(Inverters.PV7200.Writes, f => f.Take(6).SequenceEqual(new byte[] { 0xFF, 0x64, 0xDF, 0x02, 0x85, 0x6A }));
+            lock (Host.Toasts) Host.Toasts.Clear();
+            Do("tap btn_MenuQuickReconnect");
+            WaitForToast(Str(Resource.String.menu_CommandSuccess), 5);
+            Assert.Contains(Inverters.PV7200.Writes, f => f.Take(6).SequenceEqual(new byte[] { 0xFF, 0x64, 0xDF, 0x0A, 0x15, 0x23 }));
+
+            Inverters.PV7200.Answering = false;
+            Do("tap btn_MenuAutoOffset");
+            WaitForToast(Str(Resource.String.menu_CommandFail), 5);
+            Assert.False(MenuActivity._AdvAutoOffsetFlag);
+            Inverters.PV7200.Answering = true;
+        }
+    }
+}
