@@ -256,7 +256,7 @@ namespace StandIn
                 case "page": OnUi(() => { var pager = Touch<ViewPager>(Arg(c, 1)); pager.CurrentItem = Index(c, pager.Views.Count); }); break;
                 default: throw new InvalidOperationException("unknown command: " + c[0]);
             }
-            Thread.Sleep(200);
+            for (int i = 0; i < 3; i++) OnUi(() => { });
             return Screen();
         }
 
