@@ -50,7 +50,7 @@ namespace PVSettingSoft7k2.Tests
             var measure2 = new byte[] { 0xFF, 0x03, 0x0C, 0, 1, 0, 2, 0, 3, 0, 4, 0, 5, 0, 6, 0, 0 };
             var measure1 = new byte[] { 0xFF, 0x03, 0x0E, 0x0D, 0xAC, 0, 231, 0, 0, 0, 0, 0, 15, 0, 0, 0x02, 0x58, 0, 0 };
             measureActivity._MeasureData.Clear();
-            measureActivity._MeasureData.Add(new MeasureData());
+            measureActivity._MeasureData.Add(new MeasureData() { _RetryTime = "" });
             GattCallBackClass.Machine_Type__ = GattCallBackClass.machType._7k200;
             SendAndReadThread.measureReqCount = 0;
             measureActivity.measureFlag = true;
