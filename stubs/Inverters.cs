@@ -158,10 +158,11 @@ namespace StandIn
         {
             inverter.Set(0xC081, countryCode);
             inverter.Set(0xC085, 300, 0xFFFB);
-            // over voltage L2, over voltage, under voltage, under voltage L2, their trip times (1/60 s)
-            inverter.Set(0xC088, 0, voltageSystem == 0 ? 264 : 305, voltageSystem == 0 ? 170 : 214, 0, 0, 6, 6);
+            // over voltage L2, over voltage, under voltage, under voltage L2, their trip times (1/60 s): the app's Taiwan 01 values
+            int overVoltage = voltageSystem == 0 ? 264 : 305, underVoltage = voltageSystem == 0 ? 170 : 214;
+            inverter.Set(0xC088, overVoltage, overVoltage, underVoltage, underVoltage, 214, 6, 6);
             // under voltage L2 trip, 50 Hz over/under frequency, over/under frequency (0.1 Hz), their trip times
-            inverter.Set(0xC08F, 0, 0, 0, 630, 570, 6, 6);
+            inverter.Set(0xC08F, 6, 530, 470, 630, 570, 6, 6);
             inverter.Set(0xC098, vpset, 0x0000);
             inverter.Set(0xC09D, 0x0000);
             inverter.Set(0xC09F, voltageSystem);
