@@ -33,8 +33,6 @@ namespace Android.App
 
         public virtual void Finish() { Host.Finish(this); }
 
-        public bool IsFinishing { get { return Finished; } }
-
         public virtual void SetContentView(int layoutResID) { Content = LayoutInflater.From(this).Inflate(layoutResID, null); }
 
         public T FindViewById<T>(int id) where T : View { return Content == null ? null : Content.FindViewById<T>(id); }
@@ -67,7 +65,7 @@ namespace Android.App
 
     public class AlertDialog : Dialog
     {
-        internal readonly List<Tuple<string, EventHandler<DialogClickEventArgs>, int>> Buttons = new List<Tuple<string, EventHandler<DialogClickEventArgs>, int>>();
+        internal readonly List<string> Buttons = new List<string>();
 
         protected AlertDialog(Context context) : base(context) { }
 
@@ -81,9 +79,9 @@ namespace Android.App
 
             public Builder SetMessage(string message) { dialog.SetMessage(message); return this; }
 
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.Buttons.Add(Tuple.Create(text, handler, -1)); return this; }
+            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.Buttons.Add(text); return this; }
 
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.Buttons.Add(Tuple.Create(text, handler, -2)); return this; }
+            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.Buttons.Add(text); return this; }
 
             public AlertDialog Show() { dialog.Show(); return dialog; }
         }

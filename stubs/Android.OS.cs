@@ -16,7 +16,6 @@ namespace Android.OS
         internal Thread Thread { get; private set; }
         internal Action<System.Exception> OnCrash;
 
-        public static Looper MainLooper { get; internal set; }
         public static Looper MyLooper() { return current; }
 
         internal static Looper StartThread(string name)

@@ -56,7 +56,6 @@ namespace Android.Support.V4.View
     public abstract class PagerAdapter : Java.Lang.Object
     {
         public const int PositionUnchanged = -1;
-        public const int PositionNone = -2;
         internal event Action Changed;
 
         public abstract int Count { get; }

@@ -22,9 +22,8 @@ namespace Android.Widget
 
         public IEditable EditableText { get; }
 
-        internal Android.Graphics.Color TextColor;
-
-        public void SetTextColor(Android.Graphics.Color color) { TextColor = color; }
+        /// <summary>The text screen shows no colours.</summary>
+        public void SetTextColor(Android.Graphics.Color color) { }
 
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
 

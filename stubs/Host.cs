@@ -45,7 +45,6 @@ namespace StandIn
             Res = new Resources(app);
             ui = Looper.StartThread("UI");
             ui.OnCrash = Crash;
-            Looper.MainLooper = ui;
             var launcher = app.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             ui.Run(() => Launch(launcher, 0));
         }
@@ -185,7 +184,7 @@ namespace StandIn
                 lock (stack)
                     foreach (var d in top.Dialogs)
                         sb.AppendLine((d is ProgressDialog ? "(progress) " : "(dialog) ") + d.Message
-                            + string.Concat(((d as AlertDialog)?.Buttons ?? new List<Tuple<string, EventHandler<DialogClickEventArgs>, int>>()).Select(b => " [" + b.Item1 + "]")));
+                            + string.Concat(((d as AlertDialog)?.Buttons ?? new List<string>()).Select(b => " [" + b + "]")));
             });
             return sb.ToString();
         }
@@ -251,7 +250,7 @@ namespace StandIn
                     break;
                 case "tap": OnUi(() => Touch<View>(Arg(c, 1)).PerformClick()); break;
                 case "type": OnUi(() => Touch<EditText>(Arg(c, 1)).Text = c.Length > 2 ? c[2] : ""); break;
-                case "item": OnUi(() => { var list = Touch<ListView>(Arg(c, 1)); int n = Index(c, list.Rows().Count); list.RaiseItemClick(n, list.Rows()[n]); }); break;
+                case "item": OnUi(() => { var list = Touch<ListView>(Arg(c, 1)); var rows = list.Rows(); int n = Index(c, rows.Count); list.RaiseItemClick(n, rows[n]); }); break;
                 case "select": OnUi(() => { var spinner = Touch<AbsSpinner>(Arg(c, 1)); spinner.SetSelection(Index(c, spinner.Rows().Count)); spinner.Layout(); }); break;
                 case "page": OnUi(() => { var pager = Touch<ViewPager>(Arg(c, 1)); pager.CurrentItem = Index(c, pager.Views.Count); }); break;
                 default: throw new InvalidOperationException("unknown command: " + c[0]);

@@ -63,12 +63,6 @@ namespace StandIn
             for (int i = 0; i < registers; i++) Registers[address + i] = (ushort)(bytes[2 * i] << 8 | bytes[2 * i + 1]);
         }
 
-        public string GetText(int address, int registers)
-        {
-            var bytes = Enumerable.Range(0, registers).SelectMany(i => new[] { (byte)(Registers[address + i] >> 8), (byte)Registers[address + i] }).ToArray();
-            return Encoding.ASCII.GetString(bytes).TrimEnd('\0');
-        }
-
         internal byte[] Handle(byte[] frame)
         {
             if (!Answering || frame.Length < 8 || Crc(frame, frame.Length - 2) != (frame[frame.Length - 1] << 8 | frame[frame.Length - 2]) || frame[0] != 0xFF)

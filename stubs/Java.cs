@@ -47,8 +47,7 @@ namespace Java.Util
 
     public sealed class Locale : Java.Lang.Object
     {
-        public Locale(string language, string country) { Language = language; Country = country; }
-        public string Language { get; }
+        public Locale(string language, string country) { Country = country; }
         public string Country { get; }
         public static Locale Default { get; set; } = new Locale("en", "US");
     }
