@@ -28,6 +28,7 @@ namespace Android.App
         protected virtual void OnResume() { }
         protected virtual void OnPause() { }
         protected virtual void OnRestart() { }
+        protected virtual void OnDestroy() { }
 
         public virtual void OnBackPressed() { Finish(); }
 
@@ -43,6 +44,7 @@ namespace Android.App
         internal void PerformResume() { Resumed = true; OnResume(); }
         internal void PerformPause() { Resumed = false; OnPause(); }
         internal void PerformRestart() { Stopped = false; OnRestart(); }
+        internal void PerformDestroy() { OnDestroy(); }
     }
 
     public class Dialog : Java.Lang.Object

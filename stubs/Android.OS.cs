@@ -10,7 +10,7 @@ namespace Android.OS
     public sealed class Looper : Java.Lang.Object
     {
         [ThreadStatic] static Looper current;
-        readonly List<Tuple<long, long, Action>> queue = new List<Tuple<long, long, Action>>();
+        readonly List<Tuple<long, long, Action, object>> queue = new List<Tuple<long, long, Action, object>>();
         long seq;
         bool quit;
         internal Thread Thread { get; private set; }
@@ -30,12 +30,12 @@ namespace Android.OS
 
         static long Now { get { return Environment.TickCount; } }
 
-        internal bool Enqueue(Action action, long delayMillis)
+        internal bool Enqueue(Action action, long delayMillis, object owner = null)
         {
             lock (queue)
             {
                 if (quit) return false;
-                var item = Tuple.Create(Now + Math.Max(0, delayMillis), seq++, action);
+                var item = Tuple.Create(Now + Math.Max(0, delayMillis), seq++, action, owner);
                 int i = queue.FindIndex(q => q.Item1 > item.Item1);
                 queue.Insert(i < 0 ? queue.Count : i, item);
                 Monitor.PulseAll(queue);
@@ -59,6 +59,11 @@ namespace Android.OS
                 try { next(); }
                 catch (System.Exception e) { OnCrash?.Invoke(e); }
             }
+        }
+
+        internal void Remove(object owner)
+        {
+            lock (queue) queue.RemoveAll(q => q.Item4 == owner);
         }
 
         /// <summary>Runs the action on this loop and waits for it, passing its exception on.</summary>
@@ -90,8 +95,10 @@ namespace Android.OS
             if (looper == null) throw new InvalidOperationException("Can't create handler inside thread that has not called Looper.prepare()");
         }
 
-        public bool Post(Action action) { return looper.Enqueue(action, 0); }
+        public bool Post(Action action) { return looper.Enqueue(action, 0, this); }
 
-        public bool PostDelayed(Action action, long delayMillis) { return looper.Enqueue(action, delayMillis); }
+        public bool PostDelayed(Action action, long delayMillis) { return looper.Enqueue(action, delayMillis, this); }
+
+        public void RemoveCallbacksAndMessages(Java.Lang.Object token) { looper.Remove(this); }
     }
 }

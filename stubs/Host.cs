@@ -134,6 +134,7 @@ namespace StandIn
                 bool wasTop = activity == Top;
                 if (activity.Resumed) activity.PerformPause();
                 lock (stack) { stack.Remove(activity); activity.Dialogs.Clear(); }
+                activity.PerformDestroy();
                 var below = Top;
                 if (wasTop && below != null && !below.Resumed)
                 {
