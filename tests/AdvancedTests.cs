@@ -65,7 +65,7 @@ namespace PVSettingSoft7k2.Tests
             lock (pv.Writes)
                 Assert.Equal(new[] { "10C081", "10C0B2", "10C0B1", "64CF01", "10C09D", "10C0B7", "10C098", "10C086", "10C0CC", "10C0D0" },
                     pv.Writes.Select(f => (f[1] << 16 | f[2] << 8 | f[3]).ToString("X6")));
-            Assert.Equal(new[] { 0x4017, 0x0003, 0xFFF4, 72 }, new[] { pv.Registers[0xC081], pv.Registers[0xC099] & 0xFF, pv.Registers[0xC086], pv.Registers[0xC0B1] });
+            Assert.Equal(new[] { 0x4017, 0x0103, 0xFFF4, 72 }, new[] { pv.Registers[0xC081], (int)pv.Registers[0xC099], pv.Registers[0xC086], pv.Registers[0xC0B1] });
             WaitFor(() => Host.Top is MainActivity && !SendAndReadThread.sendThread.IsAlive);
 
             OpenAdvanced("PV7200");
@@ -100,7 +100,7 @@ namespace PVSettingSoft7k2.Tests
             Assert.Equal("60", Text("edt_AdvScanBetween"));
             Do("type edt_AdvScanBetween 120");
             TapForToast("btn_AdvSettingWrite", Resource.String.AdvSettingWriting2, 15);
-            Assert.Equal(new[] { 0x0000, 120 }, new[] { Inverters.PV55K.Registers[0xC09D], Inverters.PV55K.Registers[0xC09E] }.Select(r => (int)r));
+            Assert.Equal(new[] { 0x0000, 120, 0x0000 }, new[] { Inverters.PV55K.Registers[0xC09D], Inverters.PV55K.Registers[0xC09E], Inverters.PV55K.Registers[0xC099] }.Select(r => (int)r));
             Disconnect();
         }
     }

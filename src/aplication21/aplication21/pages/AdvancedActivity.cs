@@ -80,6 +80,8 @@ namespace PVSettingSoft7k2
             _AdvReadFlag = false;
             _AdvWriteFlag = false;
             contextAdv = null;
+            mts.tmr?.Dispose();
+            _AdvHandler.RemoveCallbacksAndMessages(null);
             Finish();
         }
 
@@ -471,7 +473,7 @@ namespace PVSettingSoft7k2
                 if (bitArray[5])
                     AdvRsv5 = 1;
                 else
-                    AdvRsv5 = 1;
+                    AdvRsv5 = 0;
                 if (bitArray[4])
                     AdvRsv4 = 1;
                 else
@@ -496,7 +498,7 @@ namespace PVSettingSoft7k2
                 if (bitArray[5])
                     AdvRsv5 = 1;
                 else
-                    AdvRsv5 = 1;
+                    AdvRsv5 = 0;
                 if (bitArray[4])
                     AdvRsv4 = 1;
                 else
