@@ -1,4 +1,7 @@
+using System;
 using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
 using StandIn;
 using Xunit;
 
@@ -23,6 +26,47 @@ namespace PVSettingSoft7k2.Tests
             Do("tap btn_MenuBack");
             WaitFor(() => Host.Top is measureActivity);
             Assert.Null(MenuActivity.contextMenu);
+        }
+
+        [Fact]
+        public void LeavingASettingsScreenDropsItsPendingReadAndFreesTheScreen()
+        {
+            Measure("PV7200");
+            Do("tap imgbtn_Menu");
+            var left = Screens.Select(LeaveUnread).ToList();
+            var reads = new[] { "btn_BasicRead", "btn_CountryRead", "btn_AdvSettingRead" };
+            for (int i = 0; i < 3; i++)
+            {
+                Open(Screens[i]);
+                Do("tap " + reads[i]);
+                // the home button pauses the screen while its read is on; its OnPause finishes it
+                Host.OnUi(() => Host.Top.Finish());
+                WaitFor(() => Host.Top is MenuActivity);
+            }
+            Thread.Sleep(8500);
+            lock (Host.Toasts) Assert.DoesNotContain(Host.Toasts, t => t.StartsWith("Read"));
+            for (int i = 0; i < 3; i++) { GC.Collect(); GC.WaitForPendingFinalizers(); }
+            Assert.All(left, screen => Assert.False(screen.IsAlive));
+        }
+
+        static readonly string[] Screens = { "btn_MenuBasic", "btn_MenuCountry", "btn_MenuAdvanced" };
+
+        static void Open(string button)
+        {
+            Do("tap " + button);
+            WaitFor(() => !(Host.Top is MenuActivity));
+        }
+
+        /// <summary>Opens the screen and goes back without a read; the screen's timer must not keep it.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static WeakReference LeaveUnread(string button)
+        {
+            Open(button);
+            WeakReference screen = null;
+            Host.OnUi(() => screen = new WeakReference(Host.Top));
+            Do("back");
+            WaitFor(() => Host.Top is MenuActivity);
+            return screen;
         }
 
         [Fact]

@@ -62,6 +62,8 @@ namespace PVSettingSoft7k2
             base.OnPause();
             bBasicReadFlag = false;
             contextBasic = null;
+            mts.tmr?.Dispose();
+            _BasicHandler.RemoveCallbacksAndMessages(null);
             this.Finish();
         }
 

@@ -175,6 +175,8 @@ namespace PVSettingSoft7k2
             _CountryReadFlag = false;
             _CountryWriteFlag = false;
             contextCountry = null;
+            mts.tmr?.Dispose();
+            _CountryHandler.RemoveCallbacksAndMessages(null);
 
             Finish();
 
