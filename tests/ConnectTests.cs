@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Threading;
+using Android.Widget;
 using BleConnectScanBarCode.Appdomain;
 using SolarSettingTools_2.Function;
 using StandIn;
@@ -29,19 +31,40 @@ namespace PVSettingSoft7k2.Tests
             Measure("PV7200");
             Assert.IsType<measureActivity>(Host.Top);
             Assert.Equal("ID:2" + Str(Resource.String.ctrlSetInformation_Next), Text("txt_mIDTitle"));
+            var title = Title();
             Do("tap btn_Back");
             WaitForToast(Str(Resource.String.DisconnectString));
             WaitFor(() => Host.Top is MainActivity && !SendAndReadThread.sendThread.IsAlive);
             Assert.Equal(GattCallBackClass.machType.none, GattCallBackClass.Machine_Type__);
+            AssertNoLongerUpdated(title);
 
             // a 55k next in the same run is identified through its own characteristic
             Measure("PV55K");
             Assert.IsType<MeasureActivity_55K_LV2>(Host.Top);
             Assert.Equal("ID:5" + Str(Resource.String.realtime_data), Text("txt_mIDTitle"));
+            title = Title();
             lock (Host.Toasts) Host.Toasts.Clear();
             Do("back");
             WaitForToast(Str(Resource.String.DisconnectString));
             WaitFor(() => Host.Top is MainActivity && !SendAndReadThread.sendThread.IsAlive);
+            AssertNoLongerUpdated(title);
+        }
+
+        static TextView Title()
+        {
+            TextView title = null;
+            Host.OnUi(() => title = Host.Top.FindViewById<TextView>(Resource.Id.txt_mIDTitle));
+            return title;
+        }
+
+        /// <summary>The closed measure screen's 200 ms timer no longer rewrites its title.</summary>
+        static void AssertNoLongerUpdated(TextView title)
+        {
+            Host.OnUi(() => title.Text = "");
+            Thread.Sleep(600);
+            string text = null;
+            Host.OnUi(() => text = title.Text);
+            Assert.Equal("", text);
         }
 
         [Fact]

@@ -138,6 +138,12 @@ namespace PVSettingSoft7k2
             measureFlag = true;
         }
 
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            mts.tmr.Dispose();
+        }
+
         private void CheckStatus(Object state)
         {
             TimerExampleState ts = (TimerExampleState)state;
@@ -338,6 +344,12 @@ namespace PVSettingSoft7k2
             base.OnResume();
             _DisConnectFlag = false;
             measureFlag = true;
+        }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            mts.tmr.Dispose();
         }
 
         public override void OnBackPressed()  //Disconnect from bluetooth

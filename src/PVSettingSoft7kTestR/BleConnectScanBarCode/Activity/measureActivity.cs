@@ -215,6 +215,12 @@ namespace PVSettingSoft7k2
             _DisConnectFlag = false;
             measureFlag = true;
         }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            mts.tmr.Dispose();
+        }
     }
 
     public class Page17k2Fragment : Android.Support.V4.App.Fragment
