@@ -219,6 +219,12 @@ namespace PVSettingSoft7k2
             listDeviceName.Clear();
             bluetoothLeScanner = BluetoothAdapter.DefaultAdapter.BluetoothLeScanner;
             _listAdapter.NotifyDataSetChanged();
+            if (bluetoothLeScanner == null)
+            {
+                //藍牙未開啟，再次要求開啟bluetooth
+                StartActivityForResult(new Intent(BluetoothAdapter.ActionRequestEnable), 2);
+                return;
+            }
 
             //中間只要記錄搜尋5秒而已
             bluetoothLeScanner.StartScan(bleScanCallback);   // 开始扫描 
