@@ -15,10 +15,9 @@ namespace PVSettingSoft7k2.Tests
             Measure("PV7200");
             Do("tap imgbtn_Menu");
             Assert.IsType<MenuActivity>(Host.Top);
-            foreach (var button in new[] { "btn_MenuBasic", "btn_MenuCountry", "btn_MenuAdvanced" })
+            foreach (var button in Screens)
             {
-                Do("tap " + button);
-                WaitFor(() => !(Host.Top is MenuActivity));
+                Open(button);
                 Assert.Contains(button.Substring(8), Host.Top.GetType().Name);
                 Do("back");
                 WaitFor(() => Host.Top is MenuActivity);
