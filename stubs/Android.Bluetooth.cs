@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Android's Android.Bluetooth and Android.Bluetooth.LE, joined to the simulated
-// inverters (Inverters.cs). Bluetooth is on. Callbacks come on each connection's own thread, as on a phone.
+// inverters (Inverters.cs). Bluetooth is on at each start; while it is off there is no scanner. Callbacks come on each connection's own thread, as on a phone.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -21,9 +21,16 @@ namespace Android.Bluetooth
 
         public static BluetoothAdapter DefaultAdapter { get; } = new BluetoothAdapter();
 
-        public bool IsEnabled { get { return true; } }
+        readonly BluetoothLeScanner scanner = new BluetoothLeScanner();
+        volatile bool enabled = true;
 
-        public BluetoothLeScanner BluetoothLeScanner { get; } = new BluetoothLeScanner();
+        public bool IsEnabled { get { return enabled; } }
+
+        public BluetoothLeScanner BluetoothLeScanner { get { return enabled ? scanner : null; } }
+
+        public bool Enable() { enabled = true; return true; }
+
+        public bool Disable() { enabled = false; return true; }
     }
 
     public sealed class BluetoothDevice : Java.Lang.Object

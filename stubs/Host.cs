@@ -33,7 +33,7 @@ namespace StandIn
         /// <summary>Every exception that would have crashed the app since Start.</summary>
         public static readonly List<Exception> Crashes = new List<Exception>();
 
-        /// <summary>Starts the app's MainLauncher activity on a new UI thread, with the inverters at their defaults.</summary>
+        /// <summary>Starts the app's MainLauncher activity on a new UI thread, with the inverters at their defaults and Bluetooth on.</summary>
         public static void Start(Assembly app, TextWriter output = null)
         {
             Stop();
@@ -42,6 +42,7 @@ namespace StandIn
             lock (Toasts) Toasts.Clear();
             lock (Crashes) Crashes.Clear();
             Inverters.Reset();
+            Android.Bluetooth.BluetoothAdapter.DefaultAdapter.Enable();
             Res = new Resources(app);
             ui = Looper.StartThread("UI");
             ui.OnCrash = Crash;
