@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Threading;
+using Android.Bluetooth;
 using Android.Widget;
 using BleConnectScanBarCode.Appdomain;
 using SolarSettingTools_2.Function;
@@ -23,6 +24,15 @@ namespace PVSettingSoft7k2.Tests
             Assert.Contains("PV7200 | " + Inverters.PV7200.Address, Screen);
             Assert.Contains("PV55K | " + Inverters.PV55K.Address, Screen);
             Assert.DoesNotContain(Inverters.Unnamed.Address, Screen);
+
+            // with Bluetooth turned off a search asks to turn it on, and the screen can still be left
+            BluetoothAdapter.DefaultAdapter.Disable();
+            screen = Do("tap btsearch");
+            Assert.Contains("btsearch Button", screen);
+            Assert.DoesNotContain("(disabled)", screen);
+            Assert.DoesNotContain("PV7200", screen);
+            for (int i = 0; i < 10; i++) Do("tap txt_Version");
+            WaitFor(() => Host.Top is PermissionsActivity, 2);
         }
 
         [Fact]

@@ -223,6 +223,7 @@ namespace PVSettingSoft7k2
             {
                 //藍牙未開啟，再次要求開啟bluetooth
                 StartActivityForResult(new Intent(BluetoothAdapter.ActionRequestEnable), 2);
+                mScanStatus = false;
                 return;
             }
 
