@@ -45,7 +45,7 @@ namespace PVSettingSoft7k2.Tests
             Do("tap btn_Back");
             WaitForToast(Str(Resource.String.DisconnectString));
             WaitFor(() => Host.Top is MainActivity && !SendAndReadThread.sendThread.IsAlive);
-            Assert.Equal(GattCallBackClass.machType.none, GattCallBackClass.Machine_Type__);
+            Assert.Equal(GattCallBackClass.machType.none, GattCallBackClass.Machine_Type);
             AssertNoLongerUpdated(title);
 
             // a 55k next in the same run is identified through its own characteristic

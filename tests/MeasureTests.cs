@@ -51,7 +51,7 @@ namespace PVSettingSoft7k2.Tests
             var measure1 = new byte[] { 0xFF, 0x03, 0x0E, 0x0D, 0xAC, 0, 231, 0, 0, 0, 0, 0, 15, 0, 0, 0x02, 0x58, 0, 0 };
             measureActivity._MeasureData.Clear();
             measureActivity._MeasureData.Add(new MeasureData() { _RetryTime = "" });
-            GattCallBackClass.Machine_Type__ = GattCallBackClass.machType._7k200;
+            GattCallBackClass.Machine_Type = GattCallBackClass.machType._7k200;
             SendAndReadThread.measureReqCount = 0;
             measureActivity.measureFlag = true;
             try

@@ -106,12 +106,12 @@ namespace PVSettingSoft7k2
             edt_AdvKWLimit.AfterTextChanged += Edt_AdvKWLimit_AfterTextChanged;
 
             //20211102
-            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
             {
                 LinearLayout ly_CT_kW = FindViewById<LinearLayout>(Resource.Id.ly_AdvScanBetween);
                 ly_CT_kW.Visibility = ViewStates.Gone;
             }
-            else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+            else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
             {
                 LinearLayout ly_CT_kW = FindViewById<LinearLayout>(Resource.Id.ly_AdvScanBetween);
                 ly_CT_kW.SetBackgroundResource(Android.Resource.Color.HoloBlueDark);
@@ -150,7 +150,7 @@ namespace PVSettingSoft7k2
             edt_ScanBetween = FindViewById<EditText>(Resource.Id.edt_AdvScanBetween);
 
             //20220620
-            if (GattCallBackClass.Machine_Type__== GattCallBackClass.machType._55k)
+            if (GattCallBackClass.Machine_Type== GattCallBackClass.machType._55k)
             {
                 btn_AdvInputShadowMethod.Visibility = ViewStates.Visible;
                 txt_shadow.Visibility = ViewStates.Visible;
@@ -457,7 +457,7 @@ namespace PVSettingSoft7k2
             _AdvProgressDialog.SetCancelable(false);
             _AdvProgressDialog.Show();
             _AdvData[0]._BitSelect1 = Convert.ToByte(iAdvABSeriesInputMode * 128 + iAdvModbusFormat * 64 + iAdvInputResisSensitivity * 32 + iAdvLowPassFilter * 16 + iAdvCurrentGain * 8 + iAdvIsland * 4 + iAdvInputResDetect * 2 + iAdvOutputLeakageCurrentDetect);
-            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
             {
                 BitArray bitArray = new BitArray(new byte[] { _AdvData[0]._BitSelect2 });
                 int AdvDelayEnable = 0,AdvRsv6 = 0,AdvRsv5 = 0,AdvRsv4 = 0;
@@ -531,7 +531,7 @@ namespace PVSettingSoft7k2
             String strKWLimit = "", strKWH = "", strCompenyName = "", strModelName = "", strMachineNumber = "", strVpset = "", strK2="", strScanBetween="";
 
             #region 20211102-CT-kW偵測間隔時間 
-            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
             {
                 if (edt_ScanBetween.Text.Length > 0 && (Convert.ToInt32(edt_ScanBetween.Text) >= 20 && Convert.ToInt32(edt_ScanBetween.Text) <= 180))
                 {
@@ -554,7 +554,7 @@ namespace PVSettingSoft7k2
             #endregion
 
             #region 20220620-kW limit
-            if(GattCallBackClass.Machine_Type__== GattCallBackClass.machType._55k)
+            if(GattCallBackClass.Machine_Type== GattCallBackClass.machType._55k)
             {
                 if (edt_AdvKWLimit.Text != "" && Convert.ToDouble(edt_AdvKWLimit.Text) >= 1 && Convert.ToDouble(edt_AdvKWLimit.Text) <= 75.0)
                 {
@@ -571,7 +571,7 @@ namespace PVSettingSoft7k2
                     strKWLimit = _Advres.GetString(Resource.String.AdvSettingKWLimit);
                 }
             }
-            else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+            else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
             {
                 if (edt_AdvKWLimit.Text != "" && Convert.ToDouble(edt_AdvKWLimit.Text) >= 0.5 && Convert.ToDouble(edt_AdvKWLimit.Text) <= 9.2)
                 {
@@ -723,7 +723,7 @@ namespace PVSettingSoft7k2
                 strK2 = _Advres.GetString(Resource.String.AdvSettingK2);
             }
             //20211102
-            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
             {
                 if (flagKWLimit && flagKWH && flagCompenyName && flagModelName && flagMachineNumber && flagVpset && flagK2)
                 {
@@ -766,7 +766,7 @@ namespace PVSettingSoft7k2
                     strK2 = "";
                 }
             }
-            else if(GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+            else if(GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
             {
                 if (flagKWLimit && flagKWH && flagCompenyName && flagModelName && flagMachineNumber && flagVpset && flagK2 && flagScanBetween)
                 {
@@ -1010,11 +1010,11 @@ namespace PVSettingSoft7k2
                     _C09F = Convert.ToInt32(_AdvData[0]._readC09F);
 
                     int i_v;
-                    if(GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+                    if(GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
                     {
                         i_v = 2;
                     }
-                    else if(GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+                    else if(GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
                     {
                         i_v = 0;
                     }

@@ -37,7 +37,7 @@ namespace PVSettingSoft7k2
             listviewAE = FindViewById<ListView>(Resource.Id.list_AErs);
             txt_AlErSTitle = FindViewById<TextView>(Resource.Id.txt_AlErsTitle);
 
-            if (Machine_Type__ == machType._7k200)
+            if (Machine_Type == machType._7k200)
             {
                 if (measureActivity._AlarmErrorFlag == true)
                 {
@@ -52,7 +52,7 @@ namespace PVSettingSoft7k2
                     bErrorRead = true;
                 }
             }
-            else if (Machine_Type__ == machType._55k)
+            else if (Machine_Type == machType._55k)
             {
                 if (MeasureActivity_55K_LV2._AlarmErrorFlag == true)
                 {

@@ -125,14 +125,14 @@ namespace PVSettingSoft7k2
             txtVpsetTitle.Visibility = ViewStates.Gone;
             txtVpset.Visibility = ViewStates.Gone;
 
-            if (Machine_Type__ == machType._7k200)
+            if (Machine_Type == machType._7k200)
             {
                 txtOLVTitle.Visibility = ViewStates.Gone;
                 txtULVTitle.Visibility = ViewStates.Gone;
                 txtOLV.Visibility = ViewStates.Gone;
                 txtULV.Visibility = ViewStates.Gone;
             }
-            else if (Machine_Type__ == machType._55k)
+            else if (Machine_Type == machType._55k)
             {
                 txtOLVTitle.Visibility = ViewStates.Visible;
                 txtULVTitle.Visibility = ViewStates.Visible;

@@ -239,7 +239,7 @@ namespace PVSettingSoft7k2
 
             edt_CountryUPV.AfterTextChanged += Edt_CountryUPV_AfterTextChanged;
 
-            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
             {
                 data.Clear();
                 foreach (string s in str220)
@@ -247,7 +247,7 @@ namespace PVSettingSoft7k2
                     data.Add(new CountrySpinnerAdapter(s));
                 }
             }
-            else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+            else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
             {
                 data.Clear();
                 foreach (string s in str277)
@@ -264,7 +264,7 @@ namespace PVSettingSoft7k2
             sp_CountrySetting.ItemSelected += Sp_CountrySetting_ItemSelected;
 
             List<spinnerAdapter> list = new List<spinnerAdapter>();
-            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
             {
                 //7k相關功能關閉
                 txt_CountrySetting_ForSpecific.Visibility = ViewStates.Gone;
@@ -294,7 +294,7 @@ namespace PVSettingSoft7k2
 
                 
             }
-            else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+            else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
             {
                 list.Add(new spinnerAdapter("220V"));
                 list.Add(new spinnerAdapter("277V"));
@@ -454,7 +454,7 @@ namespace PVSettingSoft7k2
 
             if (sp_CountrySetting.SelectedItemPosition == 0)     //台灣(60Hz,63V~55V)外島(60Hz,61V~55V)
             {
-                if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+                if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
                 {
                     edtObjEnable(false, false);
                     if (sp_CountrySetting_For_Specific.SelectedItemId == 0)
@@ -466,7 +466,7 @@ namespace PVSettingSoft7k2
                         _CountrySelect = Country.CNS_230_03;
                     }
                 }
-                else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+                else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
                 {
                     edtObjEnable(false, false);
                     if (sp_CountrySetting_For_Specific.SelectedItemId == 0 || sp_CountrySetting_For_Specific.SelectedItemId == 2)
@@ -489,7 +489,7 @@ namespace PVSettingSoft7k2
             }
             else if (sp_CountrySetting.SelectedItemPosition == 1)     //台灣(60Hz,63V~57V)外島(60Hz,61V~57V)
             {
-                if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+                if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
                 {
                     edtObjEnable(false, false);
                     if (sp_CountrySetting_For_Specific.SelectedItemId == 0)
@@ -510,7 +510,7 @@ namespace PVSettingSoft7k2
                         _CountrySelect = Country.Customer;
                     }
                 }
-                else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+                else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
                 {
                     edtObjEnable(false, false);
                     if (sp_CountrySetting_For_Specific.SelectedItemId == 0 || sp_CountrySetting_For_Specific.SelectedItemId == 2)
@@ -538,12 +538,12 @@ namespace PVSettingSoft7k2
             }
             else if (sp_CountrySetting.SelectedItemPosition == 2)     //CNS62V 60Hz V~58V
             {
-                if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+                if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
                 {
                     edtObjEnable(false, false);
                     _CountrySelect = Country.CNS02;
                 }
-                else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+                else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
                 {
                     if (sp_CountrySetting_For_Specific.SelectedItemId == 0 || sp_CountrySetting_For_Specific.SelectedItemId == 2 || sp_CountrySetting_For_Specific.SelectedItemId == 4)
                     {
@@ -560,12 +560,12 @@ namespace PVSettingSoft7k2
             }
             else if (sp_CountrySetting.SelectedItemPosition == 3)     //CNS60V 60Hz V~57V
             {
-                if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+                if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
                 {
                     edtObjEnable(false, false);
                     _CountrySelect = Country.CNS03;
                 }
-                else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+                else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
                 {
                     if (sp_CountrySetting_For_Specific.SelectedItemId == 0 || sp_CountrySetting_For_Specific.SelectedItemId == 2 || sp_CountrySetting_For_Specific.SelectedItemId == 4)
                     {
@@ -634,7 +634,7 @@ namespace PVSettingSoft7k2
 
             int tmp = Convert.ToInt32(_CountryData[0]._CountryC09F);
 
-            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
             {
                 if (tmp == 0 || tmp == 5)
                 {
@@ -674,7 +674,7 @@ namespace PVSettingSoft7k2
 
 
 
-            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
             {
                 if (tmp == 0)
                 {
@@ -705,7 +705,7 @@ namespace PVSettingSoft7k2
         private void _settingCountryValue_For_Specific()
         {
 
-            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
             {
                 if (sp_CountrySetting_For_Specific.SelectedItemId == 0 || sp_CountrySetting_For_Specific.SelectedItemId == 2)
                 {
@@ -748,7 +748,7 @@ namespace PVSettingSoft7k2
                 }
             }
 
-            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
             {
                 if (sp_CountrySetting_For_Specific.SelectedItemId == 0)
                 {
@@ -778,7 +778,7 @@ namespace PVSettingSoft7k2
             adpater.NotifyDataSetChanged();
 
 
-            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
             {
                 if (sp_CountrySetting_For_Specific.SelectedItemId == 0)
                 {
@@ -789,7 +789,7 @@ namespace PVSettingSoft7k2
                     _C09F = 3;
                 }
             }
-            else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+            else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
             {
                 if (sp_CountrySetting_For_Specific.SelectedItemId == 0)
                 {
@@ -864,11 +864,11 @@ namespace PVSettingSoft7k2
 
             bool see = true;
             int tmpSpinnerNumber = 0;
-            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
             {
                 tmpSpinnerNumber = 2;
             }
-            else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+            else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
             {
                 tmpSpinnerNumber = 0;
             }
@@ -955,7 +955,7 @@ namespace PVSettingSoft7k2
 
 
 
-            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
             {
                 if (sp_CountrySetting_For_Specific.SelectedItemPosition == 0)
                 {
@@ -966,7 +966,7 @@ namespace PVSettingSoft7k2
                     _CountryData[0]._CountryWriteC09F[1] = Convert.ToByte(Convert.ToInt32("3"));
                 }
             }
-            else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+            else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
             {
                 if (sp_CountrySetting_For_Specific.SelectedItemPosition == 0)
                 {
@@ -1198,7 +1198,7 @@ namespace PVSettingSoft7k2
                 {
                     resetCountrySpinner_for_Read();
 
-                    if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+                    if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
                     {
                         int tmp = Convert.ToInt32(_CountryData[0]._CountryC09F);
                         if (tmp == 0)
@@ -1271,7 +1271,7 @@ namespace PVSettingSoft7k2
                             }
                         }
                     }
-                    else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+                    else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
                     {
                         int tmp = Convert.ToInt32(_CountryData[0]._CountryC09F);
                         if (tmp > 0 && tmp <= 5)

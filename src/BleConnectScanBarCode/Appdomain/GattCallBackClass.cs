@@ -36,7 +36,7 @@ namespace BleConnectScanBarCode.Appdomain
         public static BluetoothGattCharacteristic mGattCharacteristic_N_write;
 
         public enum machType { none, _7k200, _55k};
-        public static machType Machine_Type__ = machType._7k200;
+        public static machType Machine_Type = machType._7k200;
 
         bool disconnMsgFlag;
 
@@ -194,13 +194,13 @@ namespace BleConnectScanBarCode.Appdomain
                 {
                     readInvTypeFlag = false;
 
-                    if (Machine_Type__ == machType._7k200)
+                    if (Machine_Type == machType._7k200)
                     {
                         Intent intent = new Intent(MainActivity.contextBle, typeof(PVSettingSoft7k2.measureActivity));
                         intent.SetFlags(ActivityFlags.SingleTop);
                         MainActivity.contextBle.StartActivity(intent);
                     }
-                    else if (Machine_Type__ == machType._55k)
+                    else if (Machine_Type == machType._55k)
                     {
                         Intent intent = new Intent(MainActivity.contextBle, typeof(PVSettingSoft7k2.MeasureActivity_55K_LV2));
                         intent.SetFlags(ActivityFlags.SingleTop);
@@ -326,7 +326,7 @@ namespace BleConnectScanBarCode.Appdomain
 
             id0Flag = false;
             disconnMsgFlag = false;
-            Machine_Type__ = machType.none;
+            Machine_Type = machType.none;
         }
     }
 

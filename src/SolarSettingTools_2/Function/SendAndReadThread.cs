@@ -291,13 +291,13 @@ namespace SolarSettingTools_2.Function
                             SendDataTools.sendAdvWrite(sendAdvWriteCmd.Write4, AdvancedActivity._AdvData[0]._writeKWH);
                             break;
                         case sendAdvWriteCmd.Write5:
-                            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+                            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
                             {
                                 tmpData = new byte[2] { AdvancedActivity._AdvData[0]._writeOVR[0], AdvancedActivity._AdvData[0]._writeOVR[1] };
                                 SendDataTools.sendAdvWrite(sendAdvWriteCmd.Write5, tmpData);
 
                             }
-                            else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+                            else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
                             {
                                 tmpData = new byte[4] { AdvancedActivity._AdvData[0]._writeOVR[0], AdvancedActivity._AdvData[0]._writeOVR[1],
                                                         AdvancedActivity._AdvData[0]._writeScanBetween[0], AdvancedActivity._AdvData[0]._writeScanBetween[1]
@@ -344,7 +344,7 @@ namespace SolarSettingTools_2.Function
                 }
                 else
                 {
-                    if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+                    if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
                     {
                         switch (measureReqCount)
                         {
@@ -361,7 +361,7 @@ namespace SolarSettingTools_2.Function
                             case 10: SendDataTools.sendRequest(sendCommand.ID); break;
                         }
                     }
-                    else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+                    else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
                     {
                         switch (measureReqCount)
                         {
@@ -709,7 +709,7 @@ namespace SolarSettingTools_2.Function
                             }
                             break;
                         case sendAdvReadCmd.Request5:
-                            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+                            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
                             {
                                 if (data[2] == 0x02)
                                 {
@@ -717,7 +717,7 @@ namespace SolarSettingTools_2.Function
                                     advReadCmd = sendAdvReadCmd.Request6;
                                 }
                             }
-                            else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+                            else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
                             {
                                 if (data[2] == 0x04)
                                 {
@@ -820,7 +820,7 @@ namespace SolarSettingTools_2.Function
                             }
                             break;
                         case sendAdvWriteCmd.Write5:
-                            if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+                            if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
                             {
                                 if (        data[2] == 0xC0 &&
                                             data[3] == 0x9D &&
@@ -829,7 +829,7 @@ namespace SolarSettingTools_2.Function
                                     advWriteCmd = sendAdvWriteCmd.Write6;
                                 }
                             }
-                            else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+                            else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
                             {
                                 if (        data[2] == 0xC0 &&
                                             data[3] == 0x9D &&
@@ -907,7 +907,7 @@ namespace SolarSettingTools_2.Function
             {
                 PV7200MeasureDataFunction _7200MeasurePvDataFuncClass = new PV7200MeasureDataFunction();
                 
-                if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+                if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
                 {
 
                     if (data[0] == 0xff && data[1] == 3 && data[2] == 0xE)
@@ -992,7 +992,7 @@ namespace SolarSettingTools_2.Function
             {
                 PV55KMeasureDataFunction _55KMeasurePvDataFuncClass = new PV55KMeasureDataFunction();
 
-                if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+                if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
                 {
 
                     if (data[0] == 0xff && data[1] == 3 && data[2] == 0xE)
@@ -1094,13 +1094,13 @@ namespace SolarSettingTools_2.Function
                         {
                             measureActivity.invTypeSelect = measureActivity.inverterType.PV7k2;
                             GattCallBackClass.readInvTypeFlag = true;
-                            GattCallBackClass.Machine_Type__ = GattCallBackClass.machType._7k200;
+                            GattCallBackClass.Machine_Type = GattCallBackClass.machType._7k200;
                         }
                         else if (data[3] == 0x02 && data[4] == 0x26)
                         {
                             measureActivity.invTypeSelect = measureActivity.inverterType.PV55k;
                             GattCallBackClass.readInvTypeFlag = true;
-                            GattCallBackClass.Machine_Type__ = GattCallBackClass.machType._55k;
+                            GattCallBackClass.Machine_Type = GattCallBackClass.machType._55k;
                         }
                     }
 

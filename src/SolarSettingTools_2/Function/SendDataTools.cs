@@ -452,11 +452,11 @@ namespace SolarSettingTools_2.Function
                     break;
                 case SendAndReadThread.sendAdvReadCmd.Request5:
 
-                    if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+                    if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
                     {
                         temp = JbusClass.makeRead(new byte[] { 0xff, 0x03, 0xc0, 0x9d, 0x00, 0x01 });
                     }
-                    else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+                    else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
                     {
                         temp = JbusClass.makeRead(new byte[] { 0xff, 0x03, 0xc0, 0x9d, 0x00, 0x02 });
                     }
@@ -537,11 +537,11 @@ namespace SolarSettingTools_2.Function
                     break;
 
                 case SendAndReadThread.sendAdvWriteCmd.Write5:
-                    if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._7k200)
+                    if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
                     {
                         temp = JbusClass.makeRead(new byte[] { 0xff, 0x10, 0xc0, 0x9d, 0x00, 0x01, 0x02, value[0], value[1] });
                     }
-                    else if (GattCallBackClass.Machine_Type__ == GattCallBackClass.machType._55k)
+                    else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
                     {
                         temp = JbusClass.makeRead(new byte[] { 0xff, 0x10, 0xc0, 0x9d, 0x00, 0x02, 0x04, value[0], value[1], value[2], value[3] });
                         System.Console.WriteLine(" " + value[2].ToString() +"---between---"+value[3].ToString());
