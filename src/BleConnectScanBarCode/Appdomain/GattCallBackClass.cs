@@ -11,6 +11,7 @@ using Android.Runtime;
 using Android.Text;
 using Android.Util;
 using Android.Widget;
+using bluetoothTest.Model;
 using PVSettingSoft7k2;
 using SolarSettingTools_2.Function;
 
@@ -63,9 +64,7 @@ namespace BleConnectScanBarCode.Appdomain
                         MainActivity._MainProgressDialogDissmis();
 
                         MainActivity.ToastDelegate t = new MainActivity.ToastDelegate(MainActivity.toastMethod);
-                        Context context = MainActivity.contextBle;
-                        Resources res = context.Resources;
-                        String text = res.GetString(Resource.String.DisconnectString);
+                        String text = MainActivity.contextBle.Resources.GetString(Resource.String.DisconnectString);
                         t(String.Format(text));
                         
                         inital();
@@ -91,12 +90,12 @@ namespace BleConnectScanBarCode.Appdomain
                 {
                     service1 = null;
                     service2 = null;
-                    if ((long)service.Uuid.MostSignificantBits == (long)0x6e400001b5a3f393)//7200
+                    if (service.Uuid.MostSignificantBits == (long)BLE_UUID.uuid.NORDIC)//7200
                     {
                         service1 = service;
                         MainActivity.isConnected = true;
                     }
-                    else if ((long)service.Uuid.MostSignificantBits == (long)0x49535343fe7d4ae5)//550TLG
+                    else if (service.Uuid.MostSignificantBits == (long)BLE_UUID.uuid.MicroChip)//550TLG
                     {
                         service2 = service;
                         MainActivity.isConnected = true;
@@ -163,7 +162,7 @@ namespace BleConnectScanBarCode.Appdomain
         {
             base.OnCharacteristicChanged(gatt, characteristic);
 
-            if ((((Java.Lang.Object)mGattCharacteristic).Equals(characteristic)) && JbusTool.DataCheck(characteristic.GetValue()))
+            if (mGattCharacteristic.Equals(characteristic) && JbusTool.DataCheck(characteristic.GetValue()))
             {
                
                 SendAndReadThread.readBleData(characteristic.GetValue());
@@ -236,10 +235,7 @@ namespace BleConnectScanBarCode.Appdomain
 
                         id0Flag = false;
                         MainActivity.isConnected = false;
-                        Context context = MainActivity.contextBle;
-                        Resources res = context.Resources;
-                        String text = res.GetString(Resource.String.disability);
-                        MainActivity.toastMethod(text);
+                        MainActivity.toastMethod(MainActivity.contextBle.Resources.GetString(Resource.String.disability));
                     }
 
                 }
