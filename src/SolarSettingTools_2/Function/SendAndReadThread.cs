@@ -387,7 +387,7 @@ namespace SolarSettingTools_2.Function
             //做基本取得資料
             if (BasicActivity.bBasicReadFlag == true)
             {
-                if (data[0] == (byte)0xFF && data[1] == (byte)0x03)
+                if (data[0] == 0xFF && data[1] == 0x03)
                 {
 
                     BasicSettingDataFunction basicData = new BasicSettingDataFunction();
@@ -494,24 +494,24 @@ namespace SolarSettingTools_2.Function
 
                 if (data[1] == 0x64 && data[2] == 0xDF)
                 {
-                    System.Console.WriteLine((int)data[5]);
+                    System.Console.WriteLine(data[5]);
                 }
 
-                if (data[0] == (byte)0xFF && data[1] == 0x64 && data[2] == 0xDF && data[3] == 0x02 && data[4] == 0x85 && data[5] == 0x01)
+                if (data[0] == 0xFF && data[1] == 0x64 && data[2] == 0xDF && data[3] == 0x02 && data[4] == 0x85 && data[5] == 0x01)
                 {
                     MenuActivity._AdvAutoOffsetFlag = false;
                 }
             }
             else if (MenuActivity._QuickReconnFlag == true)
             {
-                if (data[0] == (byte)0xFF && data[1] == 0x64 && data[2] == 0xDF && data[3] == 0x0A && data[4] == 0x15 && data[5] == 0x01)
+                if (data[0] == 0xFF && data[1] == 0x64 && data[2] == 0xDF && data[3] == 0x0A && data[4] == 0x15 && data[5] == 0x01)
                 {
                     MenuActivity._QuickReconnFlag = false;
                 }
             }
             else if (CountryActivity._CountryReadFlag == true)
             {
-                if (data[0] == (byte)0xFF && data[1] == 0x03)
+                if (data[0] == 0xFF && data[1] == 0x03)
                 {
                     CountrySettingDataFunction countryData = new CountrySettingDataFunction();
                     switch (countryReadCmd)
@@ -580,7 +580,7 @@ namespace SolarSettingTools_2.Function
             else if (CountryActivity._CountryWriteFlag == true)
             {
 
-                if (data[0] == (byte)0xFF && data[1] == 0x10)
+                if (data[0] == 0xFF && data[1] == 0x10)
                 {
 
                     switch (counteyWriteCmd)
@@ -675,7 +675,7 @@ namespace SolarSettingTools_2.Function
             else if (AdvancedActivity._AdvReadFlag == true)
             {
                 //是不是讀狀態
-                if (data[0] == (byte)0xFF && data[1] == 0x03)
+                if (data[0] == 0xFF && data[1] == 0x03)
                 {
                     AdvSettingDataFunction advData = new AdvSettingDataFunction();
                     switch (advReadCmd)
@@ -779,7 +779,7 @@ namespace SolarSettingTools_2.Function
             }
             else if (AdvancedActivity._AdvWriteFlag == true)
             {
-                if (data[0] == (byte)0xff && (data[1] == (byte)0x64 || data[1] == (byte)0x10))
+                if (data[0] == 0xff && (data[1] == 0x64 || data[1] == 0x10))
                 {
 
                     switch (advWriteCmd)
@@ -888,7 +888,7 @@ namespace SolarSettingTools_2.Function
             }//alarm讀取
             else if (AlarmErrorActivity.bAlarmRead == true)
             {
-                if (data[0] == (byte)0xff && data[1] == (byte)0x03 && data[2] == (byte)0x06)
+                if (data[0] == 0xff && data[1] == 0x03 && data[2] == 0x06)
                 {
                     AlarmErrorAnalysis alarmErrorAnalysis = new AlarmErrorAnalysis();
                     alarmErrorAnalysis.alarmConverter(data[3], data[4], data[5], data[6], data[7], data[8]);
@@ -897,7 +897,7 @@ namespace SolarSettingTools_2.Function
             //Error讀取
             else if (AlarmErrorActivity.bErrorRead == true)
             {
-                if (data[0] == (byte)0xff && data[1] == (byte)0x03 && data[2] == (byte)0x8)
+                if (data[0] == 0xff && data[1] == 0x03 && data[2] == 0x8)
                 {
                     AlarmErrorAnalysis alarmErrorAnalysis = new AlarmErrorAnalysis();
                     alarmErrorAnalysis.errorConverter(data[3], data[4], data[5], data[6], data[7], data[8], data[9], data[10]);
@@ -1074,7 +1074,7 @@ namespace SolarSettingTools_2.Function
             }
             else
             {
-                if (data[0] == (byte)0xff && data[1] == 0x03 && data[2] == 0x02)
+                if (data[0] == 0xff && data[1] == 0x03 && data[2] == 0x02)
                 {
 
                     if (GattCallBackClass.sendinvIDFlag == true)
