@@ -17,10 +17,8 @@ namespace SolarSettingTools_2.Function
     {
         public static void sendInverterIDCode()
         {
-            JbusMemClass JbusClass;
-            JbusClass = new JbusMemClass();
-            byte[] temp;
-            temp = JbusClass.makeInvIDCode();
+            JbusMemClass JbusClass = new JbusMemClass();
+            byte[] temp = JbusClass.makeInvIDCode();
             if (GattCallBackClass.mGattCharacteristic_N_write != null)
             {
                 GattCallBackClass.mGattCharacteristic_N_write.SetValue(temp);
@@ -40,11 +38,9 @@ namespace SolarSettingTools_2.Function
 
         public static void sendInverterTypeCode()
         {
-            JbusMemClass JbusClass;
-            JbusClass = new JbusMemClass();
+            JbusMemClass JbusClass = new JbusMemClass();
 
-            byte[] temp;
-            temp = JbusClass.makeInvTypeCode();
+            byte[] temp = JbusClass.makeInvTypeCode();
             if (GattCallBackClass.mGattCharacteristic_N_write != null)
             {
                 GattCallBackClass.mGattCharacteristic_N_write.SetValue(temp);
@@ -65,8 +61,7 @@ namespace SolarSettingTools_2.Function
 
         public static void sendRequest(SendAndReadThread.sendCommand sendCmd)
         {
-            JbusMemClass JbusClass;
-            JbusClass = new JbusMemClass();
+            JbusMemClass JbusClass = new JbusMemClass();
 
             byte[] temp = new byte[0];
             switch (sendCmd)
@@ -159,8 +154,7 @@ namespace SolarSettingTools_2.Function
 
         public static void sendMenuRequest(SendAndReadThread.sendMenuWriteCmd sendCmd)
         {
-            JbusMemClass JbusClass;
-            JbusClass = new JbusMemClass();
+            JbusMemClass JbusClass = new JbusMemClass();
 
             byte[] temp = new byte[0];
             switch (sendCmd)
@@ -202,8 +196,7 @@ namespace SolarSettingTools_2.Function
 
         public static void sendBasicRequest(SendAndReadThread.sendBasicReadCmd sendCmd)
         {
-            JbusMemClass JbusClass;
-            JbusClass = new JbusMemClass();
+            JbusMemClass JbusClass = new JbusMemClass();
 
             byte[] temp = new byte[0];
             switch (sendCmd)
@@ -287,8 +280,7 @@ namespace SolarSettingTools_2.Function
 
         public static void sendCountryRequest(SendAndReadThread.sendCountryReadCmd sendCmd)
         {
-            JbusMemClass JbusClass;
-            JbusClass = new JbusMemClass();
+            JbusMemClass JbusClass = new JbusMemClass();
 
 
             byte[] temp = new byte[0];
@@ -355,8 +347,7 @@ namespace SolarSettingTools_2.Function
 
         public static void sendCountryWrite(SendAndReadThread.sendCountryWriteCmd sendCmd, byte[] value)
         {
-            JbusMemClass JbusClass;
-            JbusClass = new JbusMemClass();
+            JbusMemClass JbusClass = new JbusMemClass();
 
 
             byte[] temp = new byte[0];
@@ -429,8 +420,7 @@ namespace SolarSettingTools_2.Function
 
         public static void sendAdvRequest(SendAndReadThread.sendAdvReadCmd sendCmd)
         {
-            JbusMemClass JbusClass;
-            JbusClass = new JbusMemClass();
+            JbusMemClass JbusClass = new JbusMemClass();
 
 
             byte[] temp = new byte[0];
@@ -506,8 +496,7 @@ namespace SolarSettingTools_2.Function
 
         public static void sendAdvWrite(SendAndReadThread.sendAdvWriteCmd sendCmd, byte[] value)
         {
-            JbusMemClass JbusClass;
-            JbusClass = new JbusMemClass();
+            JbusMemClass JbusClass = new JbusMemClass();
 
 
             byte[] temp = new byte[0];
