@@ -105,7 +105,7 @@ namespace PVSettingSoft7k2
 
         public static List<CountrySettingData> _CountryData = new List<CountrySettingData>();
 
-        BleConnectScanBarCode.Appdomain.TimerExampleState mts = new BleConnectScanBarCode.Appdomain.TimerExampleState();
+        TimerExampleState mts = new TimerExampleState();
 
         public static int current_Prevent_Change_Value = 0;
         public int _C09F = 0;
@@ -396,7 +396,7 @@ namespace PVSettingSoft7k2
 
             _CountryHandler.Post(() =>
             {
-                btnFlag = (btnFlag) ? false : true;
+                btnFlag = !btnFlag;
                 if (btnFlag)
                 {
                     btn_CountryRead.SetBackgroundResource(Resource.Drawable.ButtonPink);
@@ -862,42 +862,42 @@ namespace PVSettingSoft7k2
             writeOVDTFailtureCause = "", writeUVDTFailtureCause = "", writeOFDTFailtureCause = "", writeUFDTFailtureCause = "",
             writeRetryTimeFailtureCause = "";
 
-            bool see = true;
-            int tmpSpinnerNumber = 0;
+            bool vpsetNotFound = true;
+            int firstVpsetTable = 0;
             if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
             {
-                tmpSpinnerNumber = 2;
+                firstVpsetTable = 2;
             }
             else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
             {
-                tmpSpinnerNumber = 0;
+                firstVpsetTable = 0;
             }
 
 
-            for (int i = tmpSpinnerNumber; i < 4; i++)
+            for (int i = firstVpsetTable; i < 4; i++)
             {
-                int[] currentSpinnerLocation = null;
+                int[] vpsetTable = null;
                 switch (i)
                 {
                     case 0:
-                        currentSpinnerLocation = vpsetValue277;
+                        vpsetTable = vpsetValue277;
                         break;
                     case 1:
-                        currentSpinnerLocation = vpsetValue288;
+                        vpsetTable = vpsetValue288;
                         break;
                     case 2:
-                        currentSpinnerLocation = vpsetValue220;
+                        vpsetTable = vpsetValue220;
                         break;
                     case 3:
-                        currentSpinnerLocation = vpsetValue230;
+                        vpsetTable = vpsetValue230;
                         break;
                 }
 
-                for (int j = 0; j < currentSpinnerLocation.Length; j++)
+                for (int j = 0; j < vpsetTable.Length; j++)
                 {
-                    if (currentSpinnerLocation[j] == _CountryData[0]._CountryReadeVpset)
+                    if (vpsetTable[j] == _CountryData[0]._CountryReadeVpset)
                     {
-                        see = false;
+                        vpsetNotFound = false;
                         if (_C09F == 0||_C09F == 5)
                         {
                             _CountryData[0]._CountryWriteVpset = new byte[] { Convert.ToByte(vpsetValue220[j] / 256), Convert.ToByte(vpsetValue220[j] % 256) };
@@ -915,13 +915,13 @@ namespace PVSettingSoft7k2
                             _CountryData[0]._CountryWriteVpset = new byte[] { Convert.ToByte(vpsetValue288[j] / 256), Convert.ToByte(vpsetValue288[j] % 256) };
                         }
 
-                        j = currentSpinnerLocation.Length;
+                        j = vpsetTable.Length;
                     }
 
                 }
             }
 
-            if (see == true)
+            if (vpsetNotFound == true)
             {
 
                 if (_C09F == 0 || _C09F == 5)
@@ -959,38 +959,38 @@ namespace PVSettingSoft7k2
             {
                 if (sp_CountrySetting_For_Specific.SelectedItemPosition == 0)
                 {
-                    _CountryData[0]._CountryWriteC09F[1] = Convert.ToByte(Convert.ToInt32("0"));
+                    _CountryData[0]._CountryWriteC09F[1] = 0;
                 }
                 else if (sp_CountrySetting_For_Specific.SelectedItemPosition == 1)
                 {
-                    _CountryData[0]._CountryWriteC09F[1] = Convert.ToByte(Convert.ToInt32("3"));
+                    _CountryData[0]._CountryWriteC09F[1] = 3;
                 }
             }
             else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
             {
                 if (sp_CountrySetting_For_Specific.SelectedItemPosition == 0)
                 {
-                    _CountryData[0]._CountryWriteC09F[1] = Convert.ToByte(Convert.ToInt32("0"));
+                    _CountryData[0]._CountryWriteC09F[1] = 0;
                 }
                 else if (sp_CountrySetting_For_Specific.SelectedItemPosition == 1)
                 {
-                    _CountryData[0]._CountryWriteC09F[1] = Convert.ToByte(Convert.ToInt32("1"));
+                    _CountryData[0]._CountryWriteC09F[1] = 1;
                 }
                 else if (sp_CountrySetting_For_Specific.SelectedItemPosition == 2)
                 {
-                    _CountryData[0]._CountryWriteC09F[1] = Convert.ToByte(Convert.ToInt32("5"));
+                    _CountryData[0]._CountryWriteC09F[1] = 5;
                 }
                 else if (sp_CountrySetting_For_Specific.SelectedItemPosition == 3)
                 {
-                    _CountryData[0]._CountryWriteC09F[1] = Convert.ToByte(Convert.ToInt32("2"));
+                    _CountryData[0]._CountryWriteC09F[1] = 2;
                 }
                 else if (sp_CountrySetting_For_Specific.SelectedItemPosition == 4)
                 {
-                    _CountryData[0]._CountryWriteC09F[1] = Convert.ToByte(Convert.ToInt32("3"));
+                    _CountryData[0]._CountryWriteC09F[1] = 3;
                 }
                 else if (sp_CountrySetting_For_Specific.SelectedItemPosition == 5)
                 {
-                    _CountryData[0]._CountryWriteC09F[1] = Convert.ToByte(Convert.ToInt32("4"));
+                    _CountryData[0]._CountryWriteC09F[1] = 4;
                 }
             }
 
@@ -1131,13 +1131,11 @@ namespace PVSettingSoft7k2
                     {
                         _CountryWriteFlag = false;
                         SendAndReadThread.counteyWriteCmd = SendAndReadThread.sendCountryWriteCmd.Write1;
-                        String S1 = _Countryres.GetString(Resource.String.Write_Success);
-                        Toast.MakeText(this, S1, ToastLength.Short).Show();
+                        Toast.MakeText(this, _Countryres.GetString(Resource.String.Write_Success), ToastLength.Short).Show();
                     }
                     else
                     {
-                        String S2 = _Countryres.GetString(Resource.String.Writing_Error);
-                        Toast.MakeText(this, S2, ToastLength.Short).Show();
+                        Toast.MakeText(this, _Countryres.GetString(Resource.String.Writing_Error), ToastLength.Short).Show();
 
                         if (!nowID.Equals(edt_CountryID.Text))
                         {
@@ -1153,8 +1151,7 @@ namespace PVSettingSoft7k2
             {
 
                 _CountryProgressDialog.Dismiss();
-                String S2 = _Countryres.GetString(Resource.String.Write_Success);
-                Toast.MakeText(this, S2 + writeIDFailtureCause + writeOVFailtureCause + writeUVFailtureCause +
+                Toast.MakeText(this, _Countryres.GetString(Resource.String.Write_Success) + writeIDFailtureCause + writeOVFailtureCause + writeUVFailtureCause +
                     writeOFFailtureCause + writeUFFailtureCause + writeOVDTFailtureCause + writeUVDTFailtureCause +
                     writeOFDTFailtureCause + writeUFDTFailtureCause + writeRetryTimeFailtureCause, ToastLength.Long).Show();
 
@@ -1214,11 +1211,11 @@ namespace PVSettingSoft7k2
                             _C09F = 0;
                         }
 
-                        if (((object)_CountryData[0]._CountryC09F).ToString() == "0")
+                        if (_CountryData[0]._CountryC09F.ToString() == "0")
                         {
                             sp_CountrySetting_For_Specific.SetSelection(0);
                         }
-                        else if (((object)_CountryData[0]._CountryC09F).ToString() == "3")
+                        else if (_CountryData[0]._CountryC09F.ToString() == "3")
                         {
                             sp_CountrySetting_For_Specific.SetSelection(1);
                         }
@@ -1283,23 +1280,23 @@ namespace PVSettingSoft7k2
                             _C09F = 0;
                         }
 
-                        if (((object)_CountryData[0]._CountryC09F).ToString() == "0")
+                        if (_CountryData[0]._CountryC09F.ToString() == "0")
                         {
                             sp_CountrySetting_For_Specific.SetSelection(0);
                         }
-                        else if (((object)_CountryData[0]._CountryC09F).ToString() == "1")
+                        else if (_CountryData[0]._CountryC09F.ToString() == "1")
                         {
                             sp_CountrySetting_For_Specific.SetSelection(1);
                         }
-                        else if (((object)_CountryData[0]._CountryC09F).ToString() == "5")
+                        else if (_CountryData[0]._CountryC09F.ToString() == "5")
                         {
                             sp_CountrySetting_For_Specific.SetSelection(2);
                         }
-                        else if (((object)_CountryData[0]._CountryC09F).ToString() == "2")
+                        else if (_CountryData[0]._CountryC09F.ToString() == "2")
                         {
                             sp_CountrySetting_For_Specific.SetSelection(3);
                         }
-                        else if (((object)_CountryData[0]._CountryC09F).ToString() == "3")
+                        else if (_CountryData[0]._CountryC09F.ToString() == "3")
                         {
                             sp_CountrySetting_For_Specific.SetSelection(4);
                         }
@@ -1440,16 +1437,14 @@ namespace PVSettingSoft7k2
                     tmpCustomValue[1] = edt_CountryUPV.Text;
 
 
-                    String S1 = _Countryres.GetString(Resource.String.Read_Success);
-                    Toast.MakeText(this, S1, ToastLength.Short).Show();
+                    Toast.MakeText(this, _Countryres.GetString(Resource.String.Read_Success), ToastLength.Short).Show();
                 }
                 else
                 {
                     _CountryReadFlag = false;
                     SendAndReadThread.countryReadCmd = SendAndReadThread.sendCountryReadCmd.Request1;
 
-                    String S2 = _Countryres.GetString(Resource.String.Read_Fail);
-                    Toast.MakeText(this, S2, ToastLength.Short).Show();
+                    Toast.MakeText(this, _Countryres.GetString(Resource.String.Read_Fail), ToastLength.Short).Show();
                 }
 
             }, 7000);
@@ -1468,58 +1463,58 @@ namespace PVSettingSoft7k2
             switch (country)
             {
                 case Country.Taiwan01:            //台灣60hz 63V-55.1V 外島60hz 61V-55.1V
-                    setEditText(countryEdtValue[0]);
+                    setEditText(countryEdtValue[(int)country]);
                     _CountryData[0]._CountryCountryCode[1] = 23;
                     break;
                 case Country.OffshoreIslands01:         //台灣60hz 63V-57V 外島60hz 61V-57V
-                    setEditText(countryEdtValue[1]);
+                    setEditText(countryEdtValue[(int)country]);
                     _CountryData[0]._CountryCountryCode[1] = 24;
                     break;
                 case Country.CNS01:             //CNS62V 60hz 63V-57V
-                    setEditText(countryEdtValue[2]);
+                    setEditText(countryEdtValue[(int)country]);
                     _CountryData[0]._CountryCountryCode[1] = 25;
                     break;
                 case Country.CNS02:             //CNS60V 60hz 61V-58V
-                    setEditText(countryEdtValue[3]);
+                    setEditText(countryEdtValue[(int)country]);
                     _CountryData[0]._CountryCountryCode[1] = 30;
                     break;
                 case Country.Customer:             //客製化
                     _CountryData[0]._CountryCountryCode[1] = 255;
                     break;
                 case Country.CNS_277CV:             //CNS 277V
-                    setEditText(countryEdtValue[5]);
+                    setEditText(countryEdtValue[(int)country]);
                     _CountryData[0]._CountryCountryCode[1] = 26;
                     break;
                 case Country.Taiwan_277V_01:             //Taiwan 277V
-                    setEditText(countryEdtValue[6]);
+                    setEditText(countryEdtValue[(int)country]);
                     _CountryData[0]._CountryCountryCode[1] = 27;
                     break;
                 case Country.OffshoreIslands_277V_01:             //OffshoreIslands 277V
-                    setEditText(countryEdtValue[7]);
+                    setEditText(countryEdtValue[(int)country]);
                     _CountryData[0]._CountryCountryCode[1] = 28;
                     break;
                 case Country.CNS_277_01CV:             //CNS 277V
-                    setEditText(countryEdtValue[8]);
+                    setEditText(countryEdtValue[(int)country]);
                     _CountryData[0]._CountryCountryCode[1] = 29;
                     break;
                 case Country.CNS_277_02:             //CNS 277V
-                    setEditText(countryEdtValue[9]);
+                    setEditText(countryEdtValue[(int)country]);
                     _CountryData[0]._CountryCountryCode[1] = 31;
                     break;
                 case Country.CNS03:             //CNS 60V
-                    setEditText(countryEdtValue[10]);
+                    setEditText(countryEdtValue[(int)country]);
                     _CountryData[0]._CountryCountryCode[1] = 32;
                     break;
                 case Country.CNS_277_03:             //CNS 60V 277V
-                    setEditText(countryEdtValue[11]);
+                    setEditText(countryEdtValue[(int)country]);
                     _CountryData[0]._CountryCountryCode[1] = 33;
                     break;
                 case Country.CNS_230_03:             //CNS 230V
-                    setEditText(countryEdtValue[12]);
+                    setEditText(countryEdtValue[(int)country]);
                     _CountryData[0]._CountryCountryCode[1] = 34;
                     break;
                 case Country.CNS_288_03:             //CNS 288V
-                    setEditText(countryEdtValue[13]);
+                    setEditText(countryEdtValue[(int)country]);
                     _CountryData[0]._CountryCountryCode[1] = 35;
                     break;
             }
