@@ -91,16 +91,16 @@ namespace PVSettingSoft7k2
             LinearLayout ly_AdvKWLimit = FindViewById<LinearLayout>(Resource.Id.ly_AdvKWLimit);
             ly_AdvKWLimit.Visibility = ViewStates.Gone;
 
-            List<spinnerAdapter> countrySetting = new List<spinnerAdapter>();
-            countrySetting.Add(new spinnerAdapter("1.05"));
-            countrySetting.Add(new spinnerAdapter("1.06"));
-            countrySetting.Add(new spinnerAdapter("1.07"));
-            countrySetting.Add(new spinnerAdapter("1.08"));
-            countrySetting.Add(new spinnerAdapter("1.09"));
-            MySpinnerAdapter spinnerAdapter = new MySpinnerAdapter(this, countrySetting);
+            List<spinnerAdapter> vpsetOptions = new List<spinnerAdapter>();
+            vpsetOptions.Add(new spinnerAdapter("1.05"));
+            vpsetOptions.Add(new spinnerAdapter("1.06"));
+            vpsetOptions.Add(new spinnerAdapter("1.07"));
+            vpsetOptions.Add(new spinnerAdapter("1.08"));
+            vpsetOptions.Add(new spinnerAdapter("1.09"));
+            MySpinnerAdapter vpsetAdapter = new MySpinnerAdapter(this, vpsetOptions);
             sp_Vpset = FindViewById<Spinner>(Resource.Id.sp_AdvVpset);
-            sp_Vpset.Adapter = spinnerAdapter;
-            sp_Vpset.ItemSelected += Sp_CountrySetting_ItemSelected;
+            sp_Vpset.Adapter = vpsetAdapter;
+            sp_Vpset.ItemSelected += Sp_Vpset_ItemSelected;
 
             edt_AdvKWLimit = FindViewById<EditText>(Resource.Id.edt_AdvKWLimit);
             edt_AdvKWLimit.AfterTextChanged += Edt_AdvKWLimit_AfterTextChanged;
@@ -108,17 +108,17 @@ namespace PVSettingSoft7k2
             //20211102
             if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._7k200)
             {
-                LinearLayout ly_CT_kW = FindViewById<LinearLayout>(Resource.Id.ly_AdvScanBetween);
-                ly_CT_kW.Visibility = ViewStates.Gone;
+                LinearLayout ly_AdvScanBetween = FindViewById<LinearLayout>(Resource.Id.ly_AdvScanBetween);
+                ly_AdvScanBetween.Visibility = ViewStates.Gone;
             }
             else if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
             {
-                LinearLayout ly_CT_kW = FindViewById<LinearLayout>(Resource.Id.ly_AdvScanBetween);
-                ly_CT_kW.SetBackgroundResource(Android.Resource.Color.HoloBlueDark);
-                LinearLayout ly_CT_kWH = FindViewById<LinearLayout>(Resource.Id.ly_AdvOutputLeakageCurrentDetectMethod);
-                ly_CT_kWH.SetBackgroundResource(Android.Resource.Color.HoloGreenDark);
-                LinearLayout ly_close = FindViewById<LinearLayout>(Resource.Id.ly_AdvK2);
-                ly_close.SetBackgroundResource(Android.Resource.Color.HoloBlueDark);
+                LinearLayout ly_AdvScanBetween = FindViewById<LinearLayout>(Resource.Id.ly_AdvScanBetween);
+                ly_AdvScanBetween.SetBackgroundResource(Android.Resource.Color.HoloBlueDark);
+                LinearLayout ly_AdvOutputLeakageCurrentDetectMethod = FindViewById<LinearLayout>(Resource.Id.ly_AdvOutputLeakageCurrentDetectMethod);
+                ly_AdvOutputLeakageCurrentDetectMethod.SetBackgroundResource(Android.Resource.Color.HoloGreenDark);
+                LinearLayout ly_AdvK2 = FindViewById<LinearLayout>(Resource.Id.ly_AdvK2);
+                ly_AdvK2.SetBackgroundResource(Android.Resource.Color.HoloBlueDark);
                 edt_AdvKWLimit.Enabled = true;
             }//
 
@@ -401,10 +401,10 @@ namespace PVSettingSoft7k2
             if (eda.ToString().Contains("."))
             {
                 string text = eda.ToString();
-                int length = text.IndexOf(".");
-                if ((text.Length - length - 1) > 1)
+                int dotIndex = text.IndexOf(".");
+                if ((text.Length - dotIndex - 1) > 1)
                 {
-                    eda.Delete(length + 2, text.Length);
+                    eda.Delete(dotIndex + 2, text.Length);
                 }
             }
         }
@@ -447,7 +447,7 @@ namespace PVSettingSoft7k2
 
         private void Btn_AdvSettingWrite_Click(object sender, EventArgs e)
         {
-            SolarSettingTools_2.Function.SendAndReadThread.advWriteCmd = SolarSettingTools_2.Function.SendAndReadThread.sendAdvWriteCmd.Write1;
+            SendAndReadThread.advWriteCmd = SendAndReadThread.sendAdvWriteCmd.Write1;
             if (!firstRead)
             {
                 Toast.MakeText(this, _Advres.GetString(Resource.String.AdvSettingWriteFail), ToastLength.Short).Show();
@@ -460,12 +460,12 @@ namespace PVSettingSoft7k2
             if (GattCallBackClass.Machine_Type == GattCallBackClass.machType._55k)
             {
                 BitArray bitArray = new BitArray(new byte[] { _AdvData[0]._BitSelect2 });
-                int AdvDelayEnable = 0,AdvRsv6 = 0,AdvRsv5 = 0,AdvRsv4 = 0;
+                int AdvDelayEnable = 0,AdvRsv7 = 0,AdvRsv5 = 0,AdvRsv4 = 0;
 
                 if (bitArray[7])
-                    AdvRsv6 = 1;
+                    AdvRsv7 = 1;
                 else
-                    AdvRsv6 = 0;
+                    AdvRsv7 = 0;
                 if (bitArray[6])
                     AdvDelayEnable = 1;
                 else
@@ -479,7 +479,7 @@ namespace PVSettingSoft7k2
                 else
                     AdvRsv4 = 0;
 
-                _AdvData[0]._BitSelect2 = Convert.ToByte(AdvRsv6 * 128 + AdvDelayEnable * 64 + AdvRsv5 * 32 + AdvRsv4 * 16
+                _AdvData[0]._BitSelect2 = Convert.ToByte(AdvRsv7 * 128 + AdvDelayEnable * 64 + AdvRsv5 * 32 + AdvRsv4 * 16
                                     + iAdvShadow * 8 + iAdvInputResDetectMethod * 4 + iAdvOutputLeakageCurrentDetectMethod * 2 + iAdvEPO);
             }
             else
@@ -712,9 +712,9 @@ namespace PVSettingSoft7k2
                 else
                 {
                     FunctionClass functionClass = new FunctionClass();
-                    int A = Convert.ToInt32(tmpK2) * -1;
-                    _AdvData[0]._writeK2[0] = functionClass.ConvertTo2Complemnt_16bit(A)[1];
-                    _AdvData[0]._writeK2[1] = functionClass.ConvertTo2Complemnt_16bit(A)[0];
+                    int magnitude = tmpK2 * -1;
+                    _AdvData[0]._writeK2[0] = functionClass.ConvertTo2Complemnt_16bit(magnitude)[1];
+                    _AdvData[0]._writeK2[1] = functionClass.ConvertTo2Complemnt_16bit(magnitude)[0];
                 }
                 flagK2 = true;
             }
@@ -735,8 +735,8 @@ namespace PVSettingSoft7k2
                         if (_AdvWriteFlag)
                         {
                             _AdvWriteFlag = false;
-                            SolarSettingTools_2.Function.SendAndReadThread.advWriteCmd =
-                                SolarSettingTools_2.Function.SendAndReadThread.sendAdvWriteCmd.Write1;
+                            SendAndReadThread.advWriteCmd =
+                                SendAndReadThread.sendAdvWriteCmd.Write1;
                             Toast.MakeText(this, _Advres.GetString(Resource.String.AdvSettingWriting1),
                                 ToastLength.Short).Show();
                         }
@@ -778,8 +778,8 @@ namespace PVSettingSoft7k2
                         if (_AdvWriteFlag)
                         {
                             _AdvWriteFlag = false;
-                            SolarSettingTools_2.Function.SendAndReadThread.advWriteCmd =
-                                SolarSettingTools_2.Function.SendAndReadThread.sendAdvWriteCmd.Write1;
+                            SendAndReadThread.advWriteCmd =
+                                SendAndReadThread.sendAdvWriteCmd.Write1;
                             Toast.MakeText(this, _Advres.GetString(Resource.String.AdvSettingWriting1),
                                 ToastLength.Short).Show();
                         }
@@ -816,7 +816,7 @@ namespace PVSettingSoft7k2
 
         private void Btn_AdvSettingRead_Click(object sender, EventArgs e)
         {
-            SolarSettingTools_2.Function.SendAndReadThread.advReadCmd = SolarSettingTools_2.Function.SendAndReadThread.sendAdvReadCmd.Request1;
+            SendAndReadThread.advReadCmd = SendAndReadThread.sendAdvReadCmd.Request1;
             _AdvProgressDialog.SetMessage(_Advres.GetString(Resource.String.AdvSettingReading));
             _AdvProgressDialog.SetCancelable(false);
             _AdvProgressDialog.Show();
@@ -999,12 +999,10 @@ namespace PVSettingSoft7k2
                     edt_AdvKWLimit.Text = (_AdvData[0]._readKWLimit / 10).ToString("#0.0");
                     edt_AdvKWH.Text = _AdvData[0]._readKWH;
                     Console.WriteLine(_AdvData[0]._readCompenyName+ "----------------Company");
-                    string ss = _AdvData[0]._readCompenyName.Replace("\0", "");
-                    edt_AdvCompeny.Text = ss;
-                    string ss1 = _AdvData[0]._readModelName.Replace("\0", "");
-                    edt_AdvModel.Text = ss1;
-                    string ss2 = _AdvData[0]._readMachineNumber.Replace("\0", "");
-                    edt_AdvMachNum.Text = ss2;
+                    edt_AdvCompeny.Text = _AdvData[0]._readCompenyName.Replace("\0", "");
+                    edt_AdvModel.Text = _AdvData[0]._readModelName.Replace("\0", "");
+                    string machineNumber = _AdvData[0]._readMachineNumber.Replace("\0", "");
+                    edt_AdvMachNum.Text = machineNumber;
 
                     bool vpsetNotInGroup = true;
                     _C09F = Convert.ToInt32(_AdvData[0]._readC09F);
@@ -1098,14 +1096,14 @@ namespace PVSettingSoft7k2
                     }
                     edt_ScanBetween.Text = _AdvData[0]._readScanBetween;
                     edt_K2.Text = _AdvData[0]._readK2;
-                    nowMachine_series = ss2;
+                    nowMachine_series = machineNumber;
                     Toast.MakeText(this, _Advres.GetString(Resource.String.AdvReadSucceed), ToastLength.Short).Show();
                     firstRead = true;
                 }
                 else
                 {
                     _AdvReadFlag = false;
-                    SolarSettingTools_2.Function.SendAndReadThread.advReadCmd = SolarSettingTools_2.Function.SendAndReadThread.sendAdvReadCmd.Request1;
+                    SendAndReadThread.advReadCmd = SendAndReadThread.sendAdvReadCmd.Request1;
                     Toast.MakeText(this, _Advres.GetString(Resource.String.AdvReadFail), ToastLength.Short).Show();
                 }
             }, 8000);
@@ -1144,7 +1142,7 @@ namespace PVSettingSoft7k2
         }
 
         //輸出/輸入下拉式選單
-        private void Sp_CountrySetting_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
+        private void Sp_Vpset_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
             try
             {
