@@ -77,7 +77,7 @@ namespace PVSettingSoft7k2
             };
         }
 
-        public static new void refreshAE()
+        public static void refreshAE()
         {
             _AEhandle.Post(() =>
             {

@@ -120,7 +120,6 @@ namespace PVSettingSoft7k2
             _BasicProgressDialog = new ProgressDialog(this);
 
             initBasicData();
-            _ = Permissions;
 
             txtVpsetTitle.Visibility = ViewStates.Gone;
             txtVpset.Visibility = ViewStates.Gone;

@@ -98,8 +98,7 @@ namespace PVSettingSoft7k2
             imgbtn_Menu = FindViewById<ImageButton>(Resource.Id.imgbtn_Menu);
             imgbtn_Menu.Click += delegate (object e, EventArgs i)
             {
-                Intent intent;
-                intent = new Intent(MainActivity.contextBle, typeof(MenuActivity));
+                Intent intent = new Intent(MainActivity.contextBle, typeof(MenuActivity));
                 intent.SetFlags(ActivityFlags.ReorderToFront);
                 this.StartActivity(intent);
             };
@@ -110,8 +109,7 @@ namespace PVSettingSoft7k2
             btn_Alarm.Click += delegate (object e, System.EventArgs i)
             {
                 _AlarmErrorFlag = true;
-                Intent intent;
-                intent = new Intent(MainActivity.contextBle, typeof(AlarmErrorActivity));
+                Intent intent = new Intent(MainActivity.contextBle, typeof(AlarmErrorActivity));
                 intent.SetFlags(ActivityFlags.ReorderToFront);
                 this.StartActivity(intent);
             };
@@ -119,8 +117,7 @@ namespace PVSettingSoft7k2
             btn_Error.Click += delegate (object e, System.EventArgs i)
             {
                 _AlarmErrorFlag = false;
-                Intent intent;
-                intent = new Intent(MainActivity.contextBle, typeof(AlarmErrorActivity));
+                Intent intent = new Intent(MainActivity.contextBle, typeof(AlarmErrorActivity));
                 intent.SetFlags(ActivityFlags.ReorderToFront);
                 this.StartActivity(intent);
             };
@@ -316,7 +313,7 @@ namespace PVSettingSoft7k2
         ImageButton imgbtn_Menu;
         TextView txt_mIDTitle, txt_mSmallTitle;
 
-        BleConnectScanBarCode.Appdomain.TimerExampleState mts = new BleConnectScanBarCode.Appdomain.TimerExampleState();
+        TimerExampleState mts = new TimerExampleState();
 
         bool _DisConnectFlag = false;
         public ProgressDialog _M55LV2ProgressDialog;
@@ -370,8 +367,7 @@ namespace PVSettingSoft7k2
             imgbtn_Menu = FindViewById<ImageButton>(Resource.Id.imgbtn_Menu);
             imgbtn_Menu.Click += delegate (object e, EventArgs i)
             {
-                Intent intent;
-                intent = new Intent(MainActivity.contextBle, typeof(MenuActivity));
+                Intent intent = new Intent(MainActivity.contextBle, typeof(MenuActivity));
                 intent.SetFlags(ActivityFlags.ReorderToFront);
                 this.StartActivity(intent);
             };
@@ -392,8 +388,7 @@ namespace PVSettingSoft7k2
             btn_Alarm.Click += delegate (object e, System.EventArgs i)
             {
                 _AlarmErrorFlag = true;
-                Intent intent;
-                intent = new Intent(MainActivity.contextBle, typeof(AlarmErrorActivity));
+                Intent intent = new Intent(MainActivity.contextBle, typeof(AlarmErrorActivity));
                 intent.SetFlags(ActivityFlags.ReorderToFront);
                 this.StartActivity(intent);
                 SolarSettingTools_2.Function.SendAndReadThread.olf.tmpData();
@@ -402,8 +397,7 @@ namespace PVSettingSoft7k2
             btn_Error.Click += delegate (object e, System.EventArgs i)
             {
                 _AlarmErrorFlag = false;
-                Intent intent;
-                intent = new Intent(MainActivity.contextBle, typeof(AlarmErrorActivity));
+                Intent intent = new Intent(MainActivity.contextBle, typeof(AlarmErrorActivity));
                 intent.SetFlags(ActivityFlags.ReorderToFront);
                 this.StartActivity(intent);
             };
@@ -411,7 +405,7 @@ namespace PVSettingSoft7k2
 
             txt_mIDTitle = FindViewById<TextView>(Resource.Id.txt_mIDTitle);
             txt_mSmallTitle = FindViewById<TextView>(Resource.Id.txt_mSmallTitle);
-            txt_mSmallTitle.Text = GetString(Resource.String.measure) + "(" + 1.ToString() + "/2)";
+            txt_mSmallTitle.Text = GetString(Resource.String.measure) + "(1/2)";
 
             TimerCallback tcb = CheckStatus;
             System.Threading.Timer stateTimer = new Timer(tcb, mts, 0, 200);

@@ -91,10 +91,10 @@ namespace PVSettingSoft7k2
             switch (invTypeSelect)
             {
                 case inverterType.PV7k2:
-                    txt_mSmallTitle.Text = GetString(Resource.String.mainTabHost_all) + "(" + 1.ToString() + "/2)";
+                    txt_mSmallTitle.Text = GetString(Resource.String.mainTabHost_all) + "(1/2)";
                     break;
                 case inverterType.PV55k:
-                    txt_mSmallTitle.Text = GetString(Resource.String.mainTabHost_all) + "(" + 1.ToString() + "/3)";
+                    txt_mSmallTitle.Text = GetString(Resource.String.mainTabHost_all) + "(1/3)";
                     break;
             }
 
