@@ -8,7 +8,7 @@ namespace PVSettingSoft7k2.Model
     {
         public void _basicReadRequest1(byte[] data)     //C080-C081
         {
-            BasicActivity._BasicData[0]._BasicReadID = (data[4] + (byte)1).ToString();
+            BasicActivity._BasicData[0]._BasicReadID = (data[4] + 1).ToString();
         }
         public void _basicReadRequest2(byte[] data)     //C0B2-C0B6
         {
@@ -47,8 +47,8 @@ namespace PVSettingSoft7k2.Model
         {
             double data1 = Convert.ToDouble(data[3] * 256 + data[4]);
             double data2 = Convert.ToDouble(data[5] * 256 + data[6]);
-            BasicActivity._BasicData[0]._BasicReadOF = (data1 / (double)10).ToString();
-            BasicActivity._BasicData[0]._BasicReadUF = (data2 / (double)10).ToString();
+            BasicActivity._BasicData[0]._BasicReadOF = (data1 / 10).ToString();
+            BasicActivity._BasicData[0]._BasicReadUF = (data2 / 10).ToString();
             BasicActivity._BasicData[0]._BasicReadOFTT = ((float)(data[7] * 256 + data[8]) / 60).ToString("0.0");
             BasicActivity._BasicData[0]._BasicReadUFTT = ((float)(data[9] * 256 + data[10]) / 60).ToString("0.0");
         }

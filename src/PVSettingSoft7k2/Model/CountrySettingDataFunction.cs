@@ -37,8 +37,8 @@ namespace PVSettingSoft7k2.Model
         {
             double data1 = Convert.ToDouble(data[3] * 256 + data[4]);
             double data2 = Convert.ToDouble(data[5] * 256 + data[6]);
-            CountryActivity._CountryData[0]._CountryReadOverFreq60Hz = (data1 / (double)10).ToString();
-            CountryActivity._CountryData[0]._CountryReadUnderFreq60Hz = (data2 / (double)10).ToString();
+            CountryActivity._CountryData[0]._CountryReadOverFreq60Hz = (data1 / 10).ToString();
+            CountryActivity._CountryData[0]._CountryReadUnderFreq60Hz = (data2 / 10).ToString();
             CountryActivity._CountryData[0]._CountryReadOverFreqDT = ((float)(data[7] * 256 + data[8]) / 60).ToString("0.0");
             CountryActivity._CountryData[0]._CountryReadUnderFreqDT = ((float)(data[9] * 256 + data[10]) / 60).ToString("0.0");
         }
@@ -48,7 +48,7 @@ namespace PVSettingSoft7k2.Model
         }
         public void _CountryReadRequest6(byte[] data)
         {
-            CountryActivity._CountryData[0]._CountryReadID = (data[4] + (byte)1).ToString();
+            CountryActivity._CountryData[0]._CountryReadID = (data[4] + 1).ToString();
         }
         public void _CountryReadRequest7(byte[] data)
         {
