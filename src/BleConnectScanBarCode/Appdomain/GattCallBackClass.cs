@@ -5,7 +5,6 @@ using System.Threading;
 using Android.App;
 using Android.Bluetooth;
 using Android.Content;
-using Android.Content.Res;
 using Android.OS;
 using Android.Runtime;
 using Android.Text;
