@@ -138,7 +138,7 @@ namespace BleConnectScanBarCode.Appdomain
                         }
                     }
                 }
-            }catch{}
+            }catch{ gatt.Disconnect(); }
 
            
         }
