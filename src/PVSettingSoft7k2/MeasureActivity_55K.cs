@@ -435,7 +435,7 @@ namespace PVSettingSoft7k2
                 ts.counter = 0;
             }
 
-            if (_MeasureData55k_LV2[0]._S4_PVAarray_power != "")
+            if (_MeasureData55k_LV2.Count > 0 && _MeasureData55k_LV2[0]._S4_PVAarray_power != "")
             {
                 if (_M55LV2ProgressDialog.IsShowing == true)
                 {

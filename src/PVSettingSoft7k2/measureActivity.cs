@@ -143,7 +143,7 @@ namespace PVSettingSoft7k2
                 _MeasureViewPager.Adapter.NotifyDataSetChanged();
             });
 
-            if ((!_MeasureData[0]._RetryTime.Equals("")) && _mProgressDialog.IsShowing)
+            if (_MeasureData.Count > 0 && (!_MeasureData[0]._RetryTime.Equals("")) && _mProgressDialog.IsShowing)
             {
                 _mProgressDialog.Dismiss();
             }
