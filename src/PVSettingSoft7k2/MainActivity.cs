@@ -59,7 +59,7 @@ namespace PVSettingSoft7k2
             SetContentView(Resource.Layout.Main);
 
             // 获取扫描对象
-            bluetoothLeScanner = BluetoothAdapter.DefaultAdapter.BluetoothLeScanner; 
+            bluetoothLeScanner = BluetoothAdapter.DefaultAdapter?.BluetoothLeScanner; 
 
             // Initialize Button
             findViews();
